@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIDestroyOnLoadScript : MonoBehaviour {
+	private void Start() {
+		DontDestroyOnLoad(this);
+	}
+}
