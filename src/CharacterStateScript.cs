@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class CharacterStateScript : MonoBehaviour
 {
+    public enum HeroNameList { MINE, STEPPER, AVENGER, DEFENDER, TANKER, AHS, Total };
+    public enum WeaponCharacterType { TYPE_COWBOY = 5 };
     public CharacterStateData[] CharacterState = new CharacterStateData[6];
     public EditorCharacterStateData[] EditorCharacterState = new EditorCharacterStateData[6];
     //---------------------------------------------------------------

@@ -274,7 +274,7 @@ public class ChineseMobAnimation : MonoBehaviour
     private void Instance_ActiveGameItemUseEventChanged(object sender, PlayerManager.GameItemUseEventReason reason)
     {
         // A critical-kill item kills every monster except one that is already in its attack.
-        if (reason == PlayerManager.GameItemUseEventReason.CritDeadEventUsed)
+        if (reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
             if (bAttack == false)
                 CriDiePlay();

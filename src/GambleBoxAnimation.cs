@@ -113,7 +113,7 @@ public class GambleBoxAnimation : MonoBehaviour
     //아이템 사용읽어주기 - 수류탄사용시 모든박스박스 한꺼번에 펑펑
     private void Instance_ActiveGameItemUseEventChanged(object sender, PlayerManager.GameItemUseEventReason reason)
     {
-        if (reason == PlayerManager.GameItemUseEventReason.Grenade)
+        if (reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
             HitPlay(true);
         }

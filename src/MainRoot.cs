@@ -903,7 +903,17 @@ public class MainRoot : MonoBehaviour
 		StartGame,
 		StartTutorialGame,
 		LeadGameWait,
-		Success
+		Success,
+		LoadingGame,
+		Fail,
+		EndGame,
+		Failed,
+		GameOver,
+		Wait,
+		Quit,
+		Start,
+		MainBattle,
+		TimeOut
 	}
 
     public enum ConnectDatabaseEventChangeReason
@@ -956,6 +966,8 @@ public class MainRoot : MonoBehaviour
         MenuScene,
 		LeadGameScene,
         SuccessScene,
-        PopupEventScene
+        PopupEventScene,
+        DownloadData,
+        RegularCheckFilesDownload
     };
 }

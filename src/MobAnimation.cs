@@ -298,7 +298,7 @@ public class MobAnimation : MonoBehaviour
 
     void Instance_ActiveGameItemUseEventChanged(object sender, PlayerManager.GameItemUseEventReason reason)
     {
-        if(reason == PlayerManager.GameItemUseEventReason.DynamiteUse)
+        if(reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
             // Monsters already in their attack have bAttack set and survive the dynamite.
             if(!bAttack)

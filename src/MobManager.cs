@@ -660,8 +660,8 @@ public class MobManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Routes a hit by tag. Man, woman and gold mobs react the same way to any hit. Dynamite only
-	/// logs. Bosses take the damage value.
+	/// Routes a hit by tag. Man, woman and gold mobs react the same way to any hit. Dynamite and
+	/// bosses take the damage value.
 	/// </summary>
 	public void HitMob(Transform MonsterTrans, int nDamage, bool bCri, bool bSlam, bool bSlow) {
 		if ( MonsterTrans == null ) {
@@ -678,7 +678,7 @@ public class MobManager : MonoBehaviour {
 			WeaponMaterialAnimation MonsterScript = MonsterTrans.GetComponent<WeaponMaterialAnimation>();
 			MonsterScript.HitPlay();
 		} else if( MonsterTrans.tag == "MobDynamite" ) {
-			Debug.Log("MobDynamite");
+			MonsterTrans.GetComponent<DynamiteAction>().HitPlay(nDamage);
 		} else if (MonsterTrans.tag == "MobDragon" ) {
 			DragonBossAnimation MonsterScript = MonsterTrans.GetComponent<DragonBossAnimation>();
 			MonsterScript.HitPlay(nDamage);

@@ -1009,7 +1009,7 @@ public class PlayerAnimation : MonoBehaviour
 			}
 			break;
 		case MainRoot.MainGameEventChangeReason.StartTutorialGame:
-			if(GUIManagerScript.SetTutorialGameClick() == true)
+			if(UIMainGameScript.SetTutorialGameClick() == true)
 			{
 				PrevAniClip = IdleClip;
 				AnimationComponent.Play(IdleClip.name);
@@ -1503,6 +1503,7 @@ public class PlayerAnimation : MonoBehaviour
 
 	public void UpdateDynamiteDamage(int nDamage)
 	{
+		UpdateMissileDamage(nDamage);
 	}
 
 	public void UpdateNPCDamage(int nDamage, bool bKeyChange, float fKeyChangeSec)

@@ -10,7 +10,14 @@ public class PlayerManager : MonoBehaviour
 	{
 		GrenadeUse,		
 		StopTimerUse,		
-		RamboShotGun
+		RamboShotGun,
+		None
+	}
+
+	// Hero index in CharacterPrefabNameList order: Avante is hero 2, whose skill pulls materials in.
+	public enum TestCharacter
+	{
+		Avante = 2
 	}
 
 	// 게임 아이템 사용 이벤트 정의
