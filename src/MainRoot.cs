@@ -789,7 +789,7 @@ public class MainRoot : MonoBehaviour
 		TilePlane.enabled = true;
 		LobbyBGQuad.enabled = false;
 		
-        // The tutorial raises no scene event of its own.
+		OnActiveSceneEventChanged(SceneEventChangeReason.TutorialScene);
         CamAround.enabled = true;
     }
 
