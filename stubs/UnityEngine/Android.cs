@@ -1,4 +1,4 @@
-// Unity engine stand-in: Android JNI classes answering as a phone with no billing plug-in installed.
+// Unity engine stand-in: Android JNI classes, and the billing plug-in's stand-in, which never makes a purchase paid.
 using System;
 
 namespace UnityEngine
@@ -18,8 +18,10 @@ namespace UnityEngine
 		}
 	}
 
-	// The player's activity exists, but it has none of the billing plug-in's methods: every call fails as a missing
-	// Java method does, so no purchase is ever made or reported.
+	// The player's activity takes the Google billing plug-in's two calls: InAppInit does nothing, and InAppBuyItem
+	// answers, as the plug-in does through UnitySendMessage, to the "Google" object's ConsumeComplete with an unsigned
+	// purchase record, which the billing server refuses, so no purchase is ever paid. Every other call fails as a
+	// missing Java method does.
 	public class AndroidJavaObject : IDisposable
 	{
 		internal string m_ClassName;
@@ -31,6 +33,17 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args)
 		{
+			if (m_ClassName == "com.unity3d.player.UnityPlayerActivity" && methodName == "InAppInit")
+			{
+				return;
+			}
+			GameObject receiver = GameObject.Find("Google");
+			if (m_ClassName == "com.unity3d.player.UnityPlayerActivity" && methodName == "InAppBuyItem" && receiver != null)
+			{
+				string purchase = "{\"productID\":\"" + args[0] + "\",\"purchaseState\":\"1\"}";
+				receiver.SendMessage("ConsumeComplete", "{\"PurchaseData\":" + System.Text.Json.JsonSerializer.Serialize(purchase) + ",\"Signature\":\"\"}", SendMessageOptions.DontRequireReceiver);
+				return;
+			}
 			throw new AndroidJavaException("java.lang.NoSuchMethodError: no method with name='" + methodName + "' in class L" + m_ClassName.Replace('.', '/') + ";");
 		}
 
