@@ -1,116 +1,92 @@
 using System;
-using System.Reflection;
+using System.IO;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	static GameObject GUIManagerObject;
+	static GameGUIManager GUIManager;
 
 	/// <summary>
-	/// The GUI: BWDGUIManager, and for each page either a scene object (the pages the scripts find by
-	/// name, such as "StartMenuGUI") or a prefab in GameGUIManager's &lt;PageClass&gt;Prefab field, or
-	/// both: the scene object keeps the page's script and the prefab holds what the manager opens.
+	/// The GUI, as GameGUIManager opens it: a page that the scripts find by name ("StartMenuGUI", ...)
+	/// is a scene object with the page's script, and its widgets are the manager's
+	/// &lt;PageClass&gt;Prefab, made under BWDGUIManager when the page opens; the loading and connect
+	/// pages keep their widgets in the scene. Any other page is a prefab with its script and widgets.
 	/// </summary>
 	static void BuildGUI()
 	{
-		GUIManagerObject = Obj(null, "BWDGUIManager", typeof(UIPanel), typeof(GameGUIManager));
+		GUIManager = Obj(null, "BWDGUIManager", typeof(UIPanel), typeof(GameGUIManager)).GetComponent<GameGUIManager>();
 		GameObject GUIRoot = Obj(null, "GameGUI", typeof(UIPanel));
 
-		Page(GUIRoot, "StartLoadingGUI", typeof(UIStartLoading), StartLoadingWidgets);
-		Page(GUIRoot, "ConditionGUI", typeof(UICondition), ConditionWidgets);
-		Page(GUIRoot, "ConnectGUI", typeof(UIConnect), ConnectWidgets);
-		Page(GUIRoot, null, typeof(UIMessagePopup), MessagePopupWidgets);
-		Page(GUIRoot, null, typeof(UINotice), NoticeWidgets);
-		Page(GUIRoot, null, typeof(UIAttendance), AttendanceWidgets);
-		Page(GUIRoot, null, typeof(UILastWeek), LastWeekWidgets, Script => ((UILastWeek)Script).UserRankPrefab = UserRankPrefab);
-
-		Page(GUIRoot, "StartMenuGUI", typeof(UIStartMenu), StartMenuWidgets);
-		Page(GUIRoot, "StartRankGUI", typeof(UIStartRank), null, Script =>
-		{
-			UIStartRank Rank = (UIStartRank)Script;
-			Rank.UserRankPrefab = UserRankPrefab;
-			Rank.KakaoInvitePrefab = KakaoInvitePrefab;
-		}, Parent => StartRankWidgets(Parent, Parent.GetComponent<UIStartRank>() ?? Get<UIStartRank>("StartRankGUI")));
-		Page(GUIRoot, "CashBuyGUI", typeof(UICashBuy), CashBuyWidgets);
-		Page(GUIRoot, "CharacShopGUI", typeof(UICharacShop), CharacShopWidgets, Script => ((UICharacShop)Script).WeaponItemPrefab = WeaponItemPrefab);
-		Page(GUIRoot, "WeaponUpgradeGUI", typeof(UIWeaponUpgradePopup), WeaponUpgradeWidgets);
-		Page(GUIRoot, "MaterialChangeGUI", typeof(UIMaterialChangePopup), MaterialChangeWidgets);
-		Page(GUIRoot, "ItemSelectGUI", typeof(UIItemSelect), ItemSelectWidgets);
-		Page(GUIRoot, "MailboxGUI", typeof(UIMailbox), MailboxWidgets, Script => ((UIMailbox)Script).HeartMessagePrefab = HeartMessagePrefab);
-		Page(GUIRoot, "MissionGUI", typeof(UIMission), MissionWidgets, Script => ((UIMission)Script).MissionPrefab = MissionPrefab);
-		Page(GUIRoot, "MpPopupGUI", typeof(UIMpPopup), MpPopupWidgets);
-		Page(GUIRoot, null, typeof(UIOption), OptionWidgets);
-		Page(GUIRoot, "UserInfoGUI", typeof(UIUserInfo), UserInfoWidgets);
-		Page(GUIRoot, "InviteFriendGUI", typeof(UIInviteFriendPopup), null, Script => ((UIInviteFriendPopup)Script).InviteFriendPrefab = InviteFriendPrefab,
-			Parent => InviteFriendWidgets(Parent, Parent.GetComponent<UIInviteFriendPopup>() ?? Get<UIInviteFriendPopup>("InviteFriendGUI")));
-		Page(GUIRoot, null, typeof(UIGiftFriend), GiftFriendWidgets, Script => ((UIGiftFriend)Script).UserFriendPrefab = InviteFriendPrefab);
-		Page(GUIRoot, null, typeof(UIBoastFriend), BoastFriendWidgets, Script => ((UIBoastFriend)Script).BoastFriendPrefab = InviteFriendPrefab);
-
-		Page(GUIRoot, "MainGameGUI", typeof(UIMainGame), MainGameWidgets);
-		Page(GUIRoot, "MainWaveGUI", typeof(UIMainWave), MainWaveWidgets);
-		Page(GUIRoot, "TutorialGUI", typeof(UITutorial), TutorialWidgets);
-		Page(GUIRoot, null, typeof(UIMainMenu), MainMenuWidgets);
-		Page(GUIRoot, null, typeof(UILeadGame), LeadGameWidgets);
-		Page(GUIRoot, "ResultGUI", typeof(UIResult), ResultWidgets);
-		Page(GUIRoot, null, typeof(UILevelUp), LevelUpWidgets);
-		Page(GUIRoot, null, typeof(UIRankChange), RankChangeWidgets);
+		StartLoadingWidgets(Obj(GUIRoot, "StartLoadingGUI", typeof(UIStartLoading)));
+		ConnectWidgets(Obj(GUIRoot, "ConnectGUI", typeof(UIConnect)));
 		Obj(GUIRoot, "MainGUIObject");
 
-		for (int i = 0; i < GUIRoot.transform.childCount; i++)
-		{
-			Transform Child = GUIRoot.transform.GetChild(i);
-			Component Script = Child.GetComponent<MonoBehaviour>();
-			if (Script != null && Script.GetType().Name.StartsWith("UI") && TryData(Script.GetType().Name))
-			{
-				DesignerData.Apply(Child.gameObject, Script.GetType().Name);
-			}
-		}
+		ScenePage(GUIRoot, "ConditionGUI", typeof(UICondition), ConditionWidgets);
+		ScenePage(GUIRoot, "StartMenuGUI", typeof(UIStartMenu), StartMenuWidgets);
+		UIStartRank Rank = (UIStartRank)ScenePage(GUIRoot, "StartRankGUI", typeof(UIStartRank), StartRankWidgets);
+		Rank.UserRankPrefab = UserRankPrefab;
+		Rank.KakaoInvitePrefab = KakaoInvitePrefab;
+		ScenePage(GUIRoot, "CashBuyGUI", typeof(UICashBuy), CashBuyWidgets);
+		((UICharacShop)ScenePage(GUIRoot, "CharacShopGUI", typeof(UICharacShop), CharacShopWidgets)).WeaponItemPrefab = WeaponItemPrefab;
+		ScenePage(GUIRoot, "WeaponUpgradeGUI", typeof(UIWeaponUpgradePopup), WeaponUpgradeWidgets);
+		ScenePage(GUIRoot, "MaterialChangeGUI", typeof(UIMaterialChangePopup), MaterialChangeWidgets);
+		ScenePage(GUIRoot, "ItemSelectGUI", typeof(UIItemSelect), ItemSelectWidgets);
+		((UIMailbox)ScenePage(GUIRoot, "MailboxGUI", typeof(UIMailbox), MailboxWidgets)).HeartMessagePrefab = HeartMessagePrefab;
+		((UIMission)ScenePage(GUIRoot, "MissionGUI", typeof(UIMission), MissionWidgets)).MissionPrefab = MissionPrefab;
+		ScenePage(GUIRoot, "MpPopupGUI", typeof(UIMpPopup), MpPopupWidgets);
+		ScenePage(GUIRoot, "UserInfoGUI", typeof(UIUserInfo), UserInfoWidgets);
+		((UIInviteFriendPopup)ScenePage(GUIRoot, "InviteFriendGUI", typeof(UIInviteFriendPopup), InviteFriendWidgets)).InviteFriendPrefab = InviteFriendPrefab;
+		ScenePage(GUIRoot, "MainGameGUI", typeof(UIMainGame), MainGameWidgets);
+		ScenePage(GUIRoot, "MainWaveGUI", typeof(UIMainWave), MainWaveWidgets);
+		ScenePage(GUIRoot, "TutorialGUI", typeof(UITutorial), TutorialWidgets);
+		ScenePage(GUIRoot, "ResultGUI", typeof(UIResult), ResultWidgets);
+
+		PrefabPage(typeof(UIMessagePopup), MessagePopupWidgets);
+		PrefabPage(typeof(UINotice), NoticeWidgets);
+		PrefabPage(typeof(UIAttendance), AttendanceWidgets);
+		((UILastWeek)PrefabPage(typeof(UILastWeek), LastWeekWidgets)).UserRankPrefab = UserRankPrefab;
+		PrefabPage(typeof(UIOption), OptionWidgets);
+		((UIGiftFriend)PrefabPage(typeof(UIGiftFriend), GiftFriendWidgets)).UserFriendPrefab = InviteFriendPrefab;
+		((UIBoastFriend)PrefabPage(typeof(UIBoastFriend), BoastFriendWidgets)).BoastFriendPrefab = InviteFriendPrefab;
+		PrefabPage(typeof(UIMainMenu), MainMenuWidgets);
+		PrefabPage(typeof(UILeadGame), LeadGameWidgets);
+		PrefabPage(typeof(UILevelUp), LevelUpWidgets);
+		PrefabPage(typeof(UIRankChange), RankChangeWidgets);
 	}
 
-	static bool TryData(string strFile)
+	/// <summary>The page's script on the named scene object; its widgets in the manager's prefab.</summary>
+	static Component ScenePage(GameObject GUIRoot, string strName, Type Script, Action<GameObject> Widgets)
 	{
-		return System.IO.File.Exists(System.IO.Path.Combine(DesignerData.Folder, strFile + ".json"));
+		GameObject PageObject = Obj(GUIRoot, strName, Script);
+		ApplyIfAny(PageObject, Script.Name);
+		Widgets(ManagerPrefab(Script));
+		return PageObject.GetComponent(Script);
 	}
 
-	/// <summary>
-	/// One page. strSceneName: the object the scripts find by name, or null. The widgets go into the
-	/// manager's prefab when GameGUIManager has a &lt;PageClass&gt;Prefab field, else under the scene
-	/// object. Fill sets the script's prefab and panel fields on whichever holds the script.
-	/// </summary>
-	static void Page(GameObject GUIRoot, string strSceneName, Type Script, Action<GameObject> Widgets, Action<Component> Fill = null, Action<GameObject> WidgetsOf = null)
+	/// <summary>A page made whole from the manager's prefab: its script on the root, then its widgets.</summary>
+	static Component PrefabPage(Type Script, Action<GameObject> Widgets)
 	{
-		Action<GameObject> Build = WidgetsOf ?? Widgets;
-		FieldInfo PrefabField = typeof(GameGUIManager).GetField(Script.Name + "Prefab", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		GameObject SceneObject = null;
-		if (strSceneName != null)
+		GameObject PagePrefab = ManagerPrefab(Script);
+		PagePrefab.AddComponent(Script);
+		ApplyIfAny(PagePrefab, Script.Name);
+		Widgets(PagePrefab);
+		return PagePrefab.GetComponent(Script);
+	}
+
+	/// <summary>The prefab in GameGUIManager's &lt;PageClass&gt;Prefab field, named as the class.</summary>
+	static GameObject ManagerPrefab(Type Script)
+	{
+		GameObject PagePrefab = Prefab("Prefabs/GUIPrefab/" + Script.Name, Script.Name);
+		typeof(GameGUIManager).GetField(Script.Name + "Prefab").SetValue(GUIManager, PagePrefab);
+		return PagePrefab;
+	}
+
+	/// <summary>The page's designer data, for the pages that have some (data/&lt;PageClass&gt;.json).</summary>
+	static void ApplyIfAny(GameObject PageObject, string strFile)
+	{
+		if (File.Exists(Path.Combine(DesignerData.Folder, strFile + ".json")))
 		{
-			SceneObject = Obj(GUIRoot, strSceneName, Script);
-			if (Fill != null)
-			{
-				Fill(SceneObject.GetComponent(Script));
-			}
-		}
-		if (PrefabField != null)
-		{
-			GameObject PagePrefab = Prefab("Prefabs/GUIPrefab/" + Script.Name, Script.Name);
-			if (SceneObject == null)
-			{
-				PagePrefab.AddComponent(Script);
-				if (TryData(Script.Name))
-				{
-					DesignerData.Apply(PagePrefab, Script.Name);
-				}
-				if (Fill != null)
-				{
-					Fill(PagePrefab.GetComponent(Script));
-				}
-			}
-			Build(PagePrefab);
-			PrefabField.SetValue(GUIManagerObject.GetComponent<GameGUIManager>(), PagePrefab);
-		}
-		else if (SceneObject != null)
-		{
-			Build(SceneObject);
+			DesignerData.Apply(PageObject, strFile);
 		}
 	}
 }

@@ -210,7 +210,7 @@ public static partial class Scenes
 		StartGame.GetComponent<UISprite>().spriteName = "button_start";
 	}
 
-	static void StartRankWidgets(GameObject Page, UIStartRank Rank)
+	static void StartRankWidgets(GameObject Page)
 	{
 		GameObject Popup = Obj(Page, "StartRankPopupObject");
 		GameObject Heart = Obj(Popup, "MainHeartObject");
@@ -219,8 +219,7 @@ public static partial class Scenes
 		Label(Heart, "MainLeftTimeLabel");
 		Button(Heart, "MainHeartPlusSprite", "plus");
 		Label(Popup, "MainLeftRankTimeLabel");
-		Rank.RankDragPanel = ScrollView(Popup, "RankPanel_ClipView");
-		Obj(Rank.RankDragPanel.gameObject, "RankPopupObject");
+		Obj(ScrollView(Popup, "RankPanel_ClipView").gameObject, "RankPopupObject");
 		GameObject MP = Obj(Popup, "MainMPObject");
 		Button(MP, "MainMPBoxSprite", "mp_box");
 		Label(MP, "BoxCountLabel");
@@ -424,13 +423,12 @@ public static partial class Scenes
 		Button(Popup, "UserInfoCloseSprite", "button_close");
 	}
 
-	static void InviteFriendWidgets(GameObject Page, UIInviteFriendPopup Invite)
+	static void InviteFriendWidgets(GameObject Page)
 	{
 		GameObject Popup = Obj(Page, "InviteFriendPopupObject");
 		Label(Popup, "InviteAllFriendLabel");
 		Sprites(Popup, "InviteSprite0", "InviteSprite1", "InviteSprite2");
-		Invite.InviteDragPanel = ScrollView(Popup, "InvitePanel_ClipView");
-		Obj(Invite.InviteDragPanel.gameObject, "InviteFriendObject");
+		Obj(ScrollView(Popup, "InvitePanel_ClipView").gameObject, "InviteFriendObject");
 		Button(Popup, "InviteCloseSprite", "button_close");
 	}
 

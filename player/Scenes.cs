@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -91,12 +90,6 @@ public static partial class Scenes
 		UISprite ButtonSprite = Sprite(Parent, strName, strSpriteName);
 		ButtonSprite.gameObject.AddComponent<BoxCollider>();
 		return ButtonSprite;
-	}
-
-	internal static T Get<T>(string strName) where T : Component
-	{
-		GameObject Object = PlayerInput.FindObject(strName);
-		return Object != null ? Object.GetComponent<T>() : null;
 	}
 
 	/// <summary>
