@@ -273,7 +273,7 @@ public class ChineseMobAnimation : MonoBehaviour
 
     private void Instance_ActiveGameItemUseEventChanged(object sender, PlayerManager.GameItemUseEventReason reason)
     {
-        // A critical-kill item kills every monster except one that is already in its attack.
+        // The grenade kills every monster except one that is already in its attack.
         if (reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
             if (bAttack == false)

@@ -300,7 +300,7 @@ public class MobAnimation : MonoBehaviour
     {
         if(reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
-            // Monsters already in their attack have bAttack set and survive the dynamite.
+            // Monsters already in their attack have bAttack set and survive the grenade.
             if(!bAttack)
             {
                 CriDiePlay();
