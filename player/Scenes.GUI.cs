@@ -52,6 +52,7 @@ public static partial class Scenes
 		PrefabPage(typeof(UILeadGame), LeadGameWidgets);
 		PrefabPage(typeof(UILevelUp), LevelUpWidgets);
 		PrefabPage(typeof(UIRankChange), RankChangeWidgets);
+		PrefabPage(typeof(UIGameInfo), GameInfoWidgets);
 	}
 
 	/// <summary>The page's script on the named scene object; its widgets in the manager's prefab.</summary>

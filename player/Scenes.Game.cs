@@ -46,6 +46,8 @@ public static partial class Scenes
 		DesignerData.Apply(Obj(null, "MissionDataSettings", typeof(MissionDataScript)), "MissionDataSettings");
 		DesignerData.Apply(Obj(null, "UserLevelDataSettings", typeof(UserLevelDataScript)), "UserLevelDataSettings");
 		DesignerData.Apply(Obj(null, "GambleProbDataSettings", typeof(GambleManager)), "GambleProbDataSettings");
+		// The billing plug-in answers a purchase to this object's ConsumeComplete.
+		Obj(null, "Google", typeof(Google));
 
 		SoundObject("GUISound", typeof(GUISound));
 		SoundObject("AddGUISound", typeof(AddGUISound));

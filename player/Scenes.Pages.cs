@@ -604,6 +604,13 @@ public static partial class Scenes
 		Labels(My, "MyRankLabel", "MyScoreLabel", "MyNameLabel");
 	}
 
+	static void GameInfoWidgets(GameObject Page)
+	{
+		GameObject Popup = Obj(Page, "GameInfoPopupObject");
+		Sprite(Popup, "GameInfoBackSprite", "game_info");
+		Button(Popup, "GameInfoCloseSprite", "button_close");
+	}
+
 	static void ExitWidgets(GameObject Page)
 	{
 		Label(Page, "ExitLabel", "게임을 종료하시겠습니까?");

@@ -43,6 +43,7 @@ public class GameGUIManager : MonoBehaviour
 	public GameObject UIMainMenuPrefab;
 	public GameObject UILevelUpPrefab;
 	public GameObject UIRankChangePrefab;
+	public GameObject UIGameInfoPrefab;
 
 	// What one page hands to the next: the price shown by the message popup, the friend a message
 	// goes to, the gift taken from the mailbox, the lobby state to return to after a game.
@@ -531,6 +532,13 @@ public class GameGUIManager : MonoBehaviour
 	{
 		UIOption OptionScript = OpenPrefabPage<UIOption>(UIOptionPrefab);
 		SetPageLater(OptionScript, OptionScript.SetOptionPopupPage, OptionScript.DestroyOptionPopupPage);
+	}
+
+	/// <summary>UIGameInfo has no set-up or tear-down of its own: its close button closes the popup on top.</summary>
+	public void OpenGameInfoPopup()
+	{
+		UIGameInfo GameInfoScript = OpenPrefabPage<UIGameInfo>(UIGameInfoPrefab);
+		AddPage(GameInfoScript, () => DestroyWidget(GameInfoScript.gameObject), true);
 	}
 
 	public void OpenUIGiftFriendPopup()

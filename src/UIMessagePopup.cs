@@ -374,6 +374,7 @@ public class UIMessagePopup : MonoBehaviour {
                 GameObject soundManager = GameObject.Find("GUISound");
                 GUISound guiSound = soundManager.GetComponent<GUISound>();
                 guiSound.PlayMainSceneGUIRockClickSound();
+                GUIManagerScript.OpenConnectUI( UIConnect.ConnectFlag.SendHeartFriend );
                 break;
             }
             case PopupType.INVITEFRIEND_SENDMESSAGE:

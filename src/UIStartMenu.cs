@@ -621,6 +621,7 @@ public class UIStartMenu : UnityEngine.MonoBehaviour
 
     public void OnGameInfoClick()
     {
+        GUIManagerScript.OpenGameInfoPopup();
     }
     
     public void OnMissionClick()
