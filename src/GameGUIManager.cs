@@ -185,6 +185,10 @@ public class GameGUIManager : MonoBehaviour
 			// The list's scroll view is a field that the page's tear-down clears: each opening hands
 			// it the new one.
 			StartRankScript.RankDragPanel = GameObject.Find("RankPanel_ClipView").GetComponent<UIScrollView>();
+			// The ranking week ends at the next seven-day boundary from 2013-09-26, as the game counts weeks.
+			DateTime WeekStart = new DateTime(2013, 9, 26);
+			int nWeek = (MainRootScript.CurrentDateTime - WeekStart).Days / 7;
+			StartRankScript.difRankSeconds = (WeekStart.AddDays((nWeek + 1) * 7) - MainRootScript.CurrentDateTime).TotalSeconds;
 			StartRankScript.SetStartRankPage();
 		}, StartRankScript.DestroyRankPage, false);
 
