@@ -363,17 +363,17 @@ public class UIMaterialChangePopup : MonoBehaviour
         if (enMaterialType == MaterialChangeType.MaterialType1)
 		{
             ClientDataScript.TotalGold -= (MaterialTypePrice[(int)MaterialChangeType.MaterialType1] * MaterialCount[nType]);
-            ClientDataScript.ConsumeGold -= (MaterialTypePrice[(int)MaterialChangeType.MaterialType1] * MaterialCount[nType]);
+            ClientDataScript.ConsumeGold += (MaterialTypePrice[(int)MaterialChangeType.MaterialType1] * MaterialCount[nType]);
         }
         else if (enMaterialType == MaterialChangeType.MaterialType2)
         {
             ClientDataScript.TotalGold -= (MaterialTypePrice[(int)MaterialChangeType.MaterialType2] * MaterialCount[nType]);
-            ClientDataScript.ConsumeGold -= (MaterialTypePrice[(int)MaterialChangeType.MaterialType2] * MaterialCount[nType]);
+            ClientDataScript.ConsumeGold += (MaterialTypePrice[(int)MaterialChangeType.MaterialType2] * MaterialCount[nType]);
         }
         else if (enMaterialType == MaterialChangeType.MaterialType3)
         {
             ClientDataScript.TotalGold -= (MaterialTypePrice[(int)MaterialChangeType.MaterialType3] * MaterialCount[nType]);
-            ClientDataScript.ConsumeGold -= (MaterialTypePrice[(int)MaterialChangeType.MaterialType3] * MaterialCount[nType]);
+            ClientDataScript.ConsumeGold += (MaterialTypePrice[(int)MaterialChangeType.MaterialType3] * MaterialCount[nType]);
         }
 
         // Input and output codes are looked up by the MaterialID read from the entry. If nType+1

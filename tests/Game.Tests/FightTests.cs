@@ -136,11 +136,110 @@ public class FightTests
 	{
 		NewUserInLobby();
 		StartGame(null);
-		Input.SetTouch(Screen.width * 0.75f, 200, true);
-		Until(() => User.CurrentLevel == 1 || Shown("ResultScoreLabel") != null);
-		System.Console.WriteLine("DBG " + User.CurrentLevel + " " + Shown("MainWaveLabel") + " " + Root.CurrentPatternCount + " " + User.MonsterDeadCount);
+		int nPatterns = Root.LevelDesign[0].MaxPatternCount;
+
+		Fight(() => User.CurrentLevel == 1);
+
+		Assert.Equal(0, Root.CurrentPatternCount);
+		Assert.True(User.MonsterDeadCount >= nPatterns);
 		EngineLoop.Run(1.0f);
-		System.Console.WriteLine("DBG " + User.CurrentLevel + " " + Shown("MainWaveLabel") + " " + Root.CurrentPatternCount + " " + User.MonsterDeadCount);
+		Assert.Equal("\"2\"", Shown("MainWaveLabel"));
+	}
+
+	[Fact]
+	public void TutorialFromTheOptionsRunsItsStepsToTheSavedReward()
+	{
+		NewUserInLobby();
+		Click("StartMenuGUI OnOptionClick");
+		EngineLoop.Run(0.5f);
+		Click("UIOption OnTutorialClick");
+		EngineLoop.Run(0.5f);
+		Click("UIMessagePopup OnMessageYesClick");
+		EngineLoop.Run(0.5f);
+		Assert.Equal(MainRoot.SceneEventChangeReason.TutorialScene, MainRoot.MainSceneEventReason);
+		UITutorial Tutorial = GameObject.Find("TutorialGUI").GetComponent<UITutorial>();
+		UITutorial.TutorialEvent Last = UITutorial.TutorialEvent.TutorialNone;
+
+		Transform View = Camera.main.transform;
+		float fDragX = 0;
+		for (int i = 0; i < 30 * 600 && MainRoot.MainSceneEventReason == MainRoot.SceneEventChangeReason.TutorialScene; i++)
+		{
+			if (Tutorial.enTutorialEvent != Last) { Last = Tutorial.enTutorialEvent; System.Console.WriteLine("DBG " + i + " " + Last + " dead " + User.TutorialMonsterDeadCount + " yaw " + View.eulerAngles.y); }
+			BoxCollider Target = Nearest(View);
+			Vector3 Way = Target == null ? Vector3.zero : Target.transform.position - View.position;
+			float fTurn = Target == null ? 0 : Turn(View, Way);
+			if (i % 30 == 0 && Tutorial.enTutorialEvent == UITutorial.TutorialEvent.TutorialDynamite) System.Console.WriteLine("DBG t " + (Target == null ? "-" : Target.name + Target.transform.position + Target.transform.parent?.name + Target.transform.localPosition + " P " + Target.transform.parent.parent.name + Target.transform.parent.parent.position + Target.transform.parent.parent.localPosition + " PP " + Target.transform.parent.parent.parent?.name + Target.transform.parent.parent.parent?.position) + " turn " + fTurn + " yaw " + View.eulerAngles.y);
+			if (System.Math.Abs(fTurn) > 20 || (fDragX > 0 && System.Math.Abs(fTurn) > 4))
+			{
+				fDragX = fDragX > 0 ? fDragX + System.Math.Sign(fTurn) * 10 : 180;
+				fDragX = fDragX > 20 && fDragX < 340 ? fDragX : 0;
+				Input.SetTouch(fDragX, 200, fDragX > 0);
+			}
+			else if (i % 2 == 1 || fDragX > 0)
+			{
+				fDragX = 0;
+				Input.SetTouch(0, 0, false);
+			}
+			else if (Target != null)
+			{
+				// The screen point of the monster, from the view's yaw.
+				double fYaw = View.eulerAngles.y * System.Math.PI / 180;
+				float fX = (float)(System.Math.Cos(fYaw) * Way.x - System.Math.Sin(fYaw) * Way.z);
+				float fZ = (float)(System.Math.Sin(fYaw) * Way.x + System.Math.Cos(fYaw) * Way.z);
+				float fTan = (float)System.Math.Tan(Camera.main.fieldOfView * System.Math.PI / 360);
+				Input.SetTouch((fX / fZ / (fTan * Screen.width / Screen.height) + 1) * 0.5f * Screen.width, (Way.y / fZ / fTan + 1) * 0.5f * Screen.height, true);
+			}
+			else
+			{
+				Input.SetTouch(Screen.width * 0.75f, 200, true);
+			}
+			EngineLoop.Frame();
+		}
+		System.Console.WriteLine("DBG end " + Tutorial.enTutorialEvent + " " + MainRoot.MainSceneEventReason);
+		Assert.Equal(1, User.TutorialReward);
+		Assert.Equal("1", Saved("TutorialReward", "HVZ_ClientBaseTableInfoTStore"));
+	}
+
+	// Plays as a player would until the condition holds: turns the view to the nearest monster (not a
+	// townsperson) with a drag on the left half, then holds fire on the right half while it stays ahead.
+	static void Fight(System.Func<bool> Done)
+	{
+		Transform View = Camera.main.transform;
+		float fDragX = 100;
+		bool bTurning = false;
+		for (int i = 0; i < 30 * 300 && !Done(); i++)
+		{
+			Assert.Null(Shown("ResultScoreLabel"));
+			BoxCollider Target = Nearest(View);
+			float fTurn = Target == null ? 0 : Turn(View, Target.transform.position - View.position);
+			if (System.Math.Abs(fTurn) > 4)
+			{
+				fDragX = bTurning ? fDragX + System.Math.Sign(fTurn) * 10 : 180;
+				bTurning = fDragX > 20 && fDragX < 340;
+				Input.SetTouch(fDragX, 200, bTurning);
+			}
+			else
+			{
+				bTurning = false;
+				Input.SetTouch(Screen.width * 0.75f, 200, Target != null);
+			}
+			EngineLoop.Frame();
+		}
+		Input.SetTouch(0, 0, false);
+		EngineLoop.Frame();
+	}
+
+	// The nearest monster that can be shot (not a townsperson), and the turn from the view to a way, in degrees.
+	static BoxCollider Nearest(Transform View)
+	{
+		return EngineLoop.AllObjects.Where(Object => Object.activeInHierarchy && Object.tag.StartsWith("Mob") && Object.tag != "MobMan" && Object.tag != "MobWoman")
+			.Select(Object => Object.GetComponent<BoxCollider>()).Where(Box => Box != null && Box.enabled)
+			.OrderBy(Box => (Box.transform.position - View.position).magnitude).FirstOrDefault();
+	}
+
+	static float Turn(Transform View, Vector3 Way)
+	{
+		return ((float)(System.Math.Atan2(Way.x, Way.z) * 180 / System.Math.PI) - View.eulerAngles.y + 540) % 360 - 180;
 	}
 
 	static MobAnimation[] Monsters()
