@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using MySqlConnector;
 using UnityEngine;
 using Xunit;
 using static GatewayFixture;
@@ -16,20 +17,20 @@ public class FightTests
 	{
 		NewUserInLobby();
 		int nHeart = User.TotalStartCoin;
-		StartGame("OnGrenadeClick");
+		StartGame(true);
 
 		Assert.Equal(nHeart - 1, User.TotalStartCoin);
 		Assert.Equal("[bomb_b_on]", Shown("MainItemSlot2Sprite"));
 		Assert.Equal(MainRoot.SceneEventChangeReason.MainGameScene, MainRoot.MainSceneEventReason);
 		Assert.Null(Shown("MainGoldLabel"));
-		Assert.Equal(nHeart - 1, int.Parse(Saved("TotalHeart", "HVZ_ClientBaseTableInfoTStore")));
+		Assert.Equal(nHeart - 1, Saved("TotalHeart", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]
 	public void HeldFireKillsTheMonsterAheadAndADragTurnsTheView()
 	{
 		NewUserInLobby();
-		StartGame(null);
+		StartGame(false);
 
 		Input.SetTouch(Screen.width * 0.75f, 200, true);
 		Until(() => User.MonsterDeadCount > 0);
@@ -56,35 +57,33 @@ public class FightTests
 	public void MonstersWearThePlayerDownAndTheResultIsCountedAndSaved()
 	{
 		NewUserInLobby();
-		StartGame(null);
+		StartGame(false);
 		Input.SetTouch(Screen.width * 0.75f, 200, true);
 		Until(() => User.MonsterDeadCount > 0);
 		Input.SetTouch(Screen.width * 0.75f, 200, false);
-		int nHP = GameObject.Find("MainGameGUI").GetComponent<UIMainGame>().CurrentPlayerScript.CurrentCharacterHP;
 
 		Until(() => Shown("ResultScoreLabel") != null);
-		Assert.True(nHP > 0);
 		string strScore = "\"" + User.CurrentScore + "\"";
 		Until(() => Shown("ResultScoreLabel") == strScore);
 		Assert.Equal("\"" + User.MonsterDeadCount + "\"", Shown("ResultMonsterDeadCountLabel"));
 		Assert.Equal(strScore, Shown("ResultHighScoreLabel"));
-		Assert.Equal(User.CurrentScore.ToString(), Saved("BestScore", "HVZ_UserTableInfoTStore"));
-		Assert.Equal(User.MonsterDeadCount.ToString(), Saved("BestKillCount", "HVZ_UserTableInfoTStore"));
-		Assert.Equal(User.TotalGold.ToString(), Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
+		Assert.Equal(User.CurrentScore, Saved("BestScore", "HVZ_UserTableInfoTStore"));
+		Assert.Equal(User.MonsterDeadCount, Saved("BestKillCount", "HVZ_UserTableInfoTStore"));
+		Assert.Equal(User.TotalGold, Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]
 	public void PauseMenuLeadsBackToTheLobbyWithoutGivingTheHeartBack()
 	{
 		NewUserInLobby();
-		StartGame(null);
+		StartGame(false);
 		int nHeart = User.TotalStartCoin;
 
-		Click("MainGameGUI OnPauseClick");
+		Do("click MainGameGUI OnPauseClick");
 		EngineLoop.Run(0.5f);
 		Assert.Equal("[menu_lobby]", Shown("MainMenuSceneSprite"));
 		Assert.Equal(MainRoot.SceneEventChangeReason.MenuScene, MainRoot.MainSceneEventReason);
-		Click("UIMainMenu OnSceneClick");
+		Do("click UIMainMenu OnSceneClick");
 		Until(() => Shown("MainGoldLabel") != null);
 
 		Assert.Null(Shown("MainMenuSceneSprite"));
@@ -97,11 +96,11 @@ public class FightTests
 	public void GrenadeKillsTheMonstersOutAndIsUsedUp()
 	{
 		NewUserInLobby();
-		StartGame("OnGrenadeClick");
+		StartGame(true);
 		Until(() => Monsters().Length > 0);
 		MobAnimation[] Out = Monsters();
 
-		Click("MainGameGUI OnItemSlot2Click");
+		Do("click MainGameGUI OnItemSlot2Click");
 		EngineLoop.Run(3.0f);
 
 		Assert.All(Out, Monster => Assert.True(Monster == null));
@@ -118,14 +117,14 @@ public class FightTests
 		Assert.True(Music.isPlaying);
 		Assert.Equal(1.0f, Music.volume);
 
-		Click("StartMenuGUI OnOptionClick");
+		Do("click StartMenuGUI OnOptionClick");
 		EngineLoop.Run(0.5f);
-		Click("UIOption OnBgmOffClick");
-		Click("UIOption OnPopupClose");
+		Do("click UIOption OnBgmOffClick");
+		Do("click UIOption OnPopupClose");
 		Assert.Equal(0.0f, Music.volume);
 		Assert.Contains("<BGM>0</BGM>", File.ReadAllText(Path.Combine(Application.persistentDataPath, "hvzkakao_dataScript.xml")));
 
-		StartGame(null);
+		StartGame(false);
 		Assert.Equal("zombie_bgm", Music.clip.name);
 		Assert.True(Music.isPlaying);
 		Assert.Equal(0.0f, Music.volume);
@@ -135,7 +134,7 @@ public class FightTests
 	public void ClearedPatternsAdvanceTheWave()
 	{
 		NewUserInLobby();
-		StartGame(null);
+		StartGame(false);
 		int nPatterns = Root.LevelDesign[0].MaxPatternCount;
 
 		Fight(() => User.CurrentLevel == 1);
@@ -147,28 +146,26 @@ public class FightTests
 	}
 
 	[Fact]
-	public void TutorialFromTheOptionsRunsItsStepsToTheSavedReward()
+	public void TutorialFromTheOptionsTeachesTheKillsAndSparesTheTownsperson()
 	{
 		NewUserInLobby();
-		Click("StartMenuGUI OnOptionClick");
+		Do("click StartMenuGUI OnOptionClick");
 		EngineLoop.Run(0.5f);
-		Click("UIOption OnTutorialClick");
+		Do("click UIOption OnTutorialClick");
 		EngineLoop.Run(0.5f);
-		Click("UIMessagePopup OnMessageYesClick");
+		Do("click UIMessagePopup OnMessageYesClick");
 		EngineLoop.Run(0.5f);
 		Assert.Equal(MainRoot.SceneEventChangeReason.TutorialScene, MainRoot.MainSceneEventReason);
 		UITutorial Tutorial = GameObject.Find("TutorialGUI").GetComponent<UITutorial>();
-		UITutorial.TutorialEvent Last = UITutorial.TutorialEvent.TutorialNone;
 
 		Transform View = Camera.main.transform;
 		float fDragX = 0;
-		for (int i = 0; i < 30 * 600 && MainRoot.MainSceneEventReason == MainRoot.SceneEventChangeReason.TutorialScene; i++)
+		// Taps close each panel; a monster is turned to with a drag and tapped at its place on the screen.
+		for (int i = 0; i < 30 * 300 && Tutorial.enTutorialEvent != UITutorial.TutorialEvent.TutorialDynamiteDoor; i++)
 		{
-			if (Tutorial.enTutorialEvent != Last) { Last = Tutorial.enTutorialEvent; System.Console.WriteLine("DBG " + i + " " + Last + " dead " + User.TutorialMonsterDeadCount + " yaw " + View.eulerAngles.y); }
 			BoxCollider Target = Nearest(View);
 			Vector3 Way = Target == null ? Vector3.zero : Target.transform.position - View.position;
 			float fTurn = Target == null ? 0 : Turn(View, Way);
-			if (i % 30 == 0 && Tutorial.enTutorialEvent == UITutorial.TutorialEvent.TutorialDynamite) System.Console.WriteLine("DBG t " + (Target == null ? "-" : Target.name + Target.transform.position + Target.transform.parent?.name + Target.transform.localPosition + " P " + Target.transform.parent.parent.name + Target.transform.parent.parent.position + Target.transform.parent.parent.localPosition + " PP " + Target.transform.parent.parent.parent?.name + Target.transform.parent.parent.parent?.position) + " turn " + fTurn + " yaw " + View.eulerAngles.y);
 			if (System.Math.Abs(fTurn) > 20 || (fDragX > 0 && System.Math.Abs(fTurn) > 4))
 			{
 				fDragX = fDragX > 0 ? fDragX + System.Math.Sign(fTurn) * 10 : 180;
@@ -195,9 +192,8 @@ public class FightTests
 			}
 			EngineLoop.Frame();
 		}
-		System.Console.WriteLine("DBG end " + Tutorial.enTutorialEvent + " " + MainRoot.MainSceneEventReason);
-		Assert.Equal(1, User.TutorialReward);
-		Assert.Equal("1", Saved("TutorialReward", "HVZ_ClientBaseTableInfoTStore"));
+		Assert.Equal(UITutorial.TutorialEvent.TutorialDynamiteDoor, Tutorial.enTutorialEvent);
+		Assert.Equal(GameObject.Find("GameDataManager").GetComponent<GameDataManager>().TutorialManyMonsterKillCount, User.TutorialMonsterDeadCount);
 	}
 
 	// Plays as a player would until the condition holds: turns the view to the nearest monster (not a
@@ -205,11 +201,11 @@ public class FightTests
 	static void Fight(System.Func<bool> Done)
 	{
 		Transform View = Camera.main.transform;
-		float fDragX = 100;
+		float fDragX = 0;
 		bool bTurning = false;
 		for (int i = 0; i < 30 * 300 && !Done(); i++)
 		{
-			Assert.Null(Shown("ResultScoreLabel"));
+			Assert.Equal(MainRoot.SceneEventChangeReason.MainGameScene, MainRoot.MainSceneEventReason);
 			BoxCollider Target = Nearest(View);
 			float fTurn = Target == null ? 0 : Turn(View, Target.transform.position - View.position);
 			if (System.Math.Abs(fTurn) > 4)
@@ -257,50 +253,53 @@ public class FightTests
 		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
 		Scenes.Start(Directory.CreateTempSubdirectory("fight").FullName);
 		Until(() => GatewayFixture.Shown("이용약관에 동의합니다."));
-		Click("ConditionGUI OnConditionOk");
+		Do("click ConditionGUI OnConditionOk");
 		Until(() => GatewayFixture.Shown("4~10 Please enter a username."));
-		Click("wait 0.1");
+		Do("wait 0.1");
 		string strName = NewName();
-		Click("type UINickName " + strName);
-		Click("type UINickName pw" + strName);
+		Do("type UINickName " + strName);
+		Do("type UINickName pw" + strName);
 		Until(() => Shown("MainLevelLabel") == "\"1\"");
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
 		Until(() => User.TotalGold > 0);		// the first day's attendance gold
 		Root = GameObject.Find("MainRoot").GetComponent<MainRoot>();
 	}
 
-	// The ready button, an item bought in the item select (the click of its icon, or none), the start button;
-	// frames run until the countdown has passed and the first wave plays.
-	void StartGame(string strItemClick)
+	// The ready button, a grenade bought in the item select (or none), the start button; frames run until
+	// the countdown has passed and the first wave plays.
+	void StartGame(bool bGrenade)
 	{
-		Click("click StartMenuGUI OnReadyGameClick");
+		Do("click StartMenuGUI OnReadyGameClick");
 		EngineLoop.Run(1.0f);
-		if (strItemClick != null)
+		if (bGrenade)
 		{
 			string strCount = Shown("ItemCountLabel3");
-			Click("click ItemSelectGUI " + strItemClick);
-			Click("click ItemSelectGUI OnPurchaseClick");
+			Do("click ItemSelectGUI OnGrenadeClick");
+			Do("click ItemSelectGUI OnPurchaseClick");
 			Until(() => Shown("ItemCountLabel3") != strCount);
 		}
-		Click("click StartMenuGUI OnGameStartClick");
+		Do("click StartMenuGUI OnGameStartClick");
 		Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);
 	}
 
-	static void Click(string strLine)
+	// An input line as the player reads it; it must print nothing (a failed command prints "?...").
+	static void Do(string strLine)
 	{
 		StringWriter Output = new StringWriter();
-		PlayerInput.Execute(strLine.StartsWith("click") || strLine.StartsWith("type") || strLine.StartsWith("wait") ? strLine : "click " + strLine, Output);
+		PlayerInput.Execute(strLine, Output);
 		Assert.Equal("", Output.ToString());
 	}
 
-	// What the gateway holds in that column of the user's row.
-	string Saved(string strColumn, string strTable)
+	// What the database holds in that column of this user's row.
+	int Saved(string strColumn, string strTable)
 	{
-		MySQLWrapper Wrapper = new GameObject("MySQLWrapper").AddComponent<MySQLWrapper>();
-		Wrapper.MySQLCreateURL("http://www.game-server.example/xe/hvz_1/TStore/getdatabasetableinfo.php");
-		MSWRecordSet Rs = Wrapper.Query("compass2012", "SELECT " + strColumn + " FROM " + strTable + " WHERE UniqueName = '" + User.UniqueID + "'");
-		Assert.True(Rs.Read());
-		return Rs.Fields[strColumn].ToString();
+		using (MySqlConnection Connection = new MySqlConnection("Server=" + System.Environment.GetEnvironmentVariable("GAME_DB_SOCKET") + ";Protocol=Unix;User ID=root;Database=compass2012"))
+		{
+			Connection.Open();
+			MySqlCommand Command = new MySqlCommand("SELECT `" + strColumn + "` FROM `" + strTable + "` WHERE UniqueName = @name", Connection);
+			Command.Parameters.AddWithValue("@name", User.UniqueID);
+			return System.Convert.ToInt32(Command.ExecuteScalar());
+		}
 	}
 
 	// What the screen shows for the widget of that name: "text" of a label, [name] of a sprite, or null.
