@@ -146,7 +146,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void TutorialFromTheOptionsTeachesTheKillsAndSparesTheTownsperson()
+	public void TutorialFromTheOptionsTeachesTheKillsSparesTheTownspersonAndDefusesTheBomb()
 	{
 		NewUserInLobby();
 		Do("click StartMenuGUI OnOptionClick");
@@ -160,8 +160,8 @@ public class FightTests
 
 		Transform View = Camera.main.transform;
 		float fDragX = 0;
-		// Taps close each panel; a monster is turned to with a drag and tapped at its place on the screen.
-		for (int i = 0; i < 30 * 300 && Tutorial.enTutorialEvent != UITutorial.TutorialEvent.TutorialDynamiteDoor; i++)
+		// Taps close each panel; a monster or the bomb is turned to with a drag and tapped at its place on the screen.
+		for (int i = 0; i < 30 * 300 && Tutorial.enTutorialEvent < UITutorial.TutorialEvent.TutorialDynamiteSuccess; i++)
 		{
 			BoxCollider Target = Nearest(View);
 			Vector3 Way = Target == null ? Vector3.zero : Target.transform.position - View.position;
@@ -192,7 +192,7 @@ public class FightTests
 			}
 			EngineLoop.Frame();
 		}
-		Assert.Equal(UITutorial.TutorialEvent.TutorialDynamiteDoor, Tutorial.enTutorialEvent);
+		Assert.Equal(UITutorial.TutorialEvent.TutorialDynamiteSuccess, Tutorial.enTutorialEvent);
 		Assert.Equal(GameObject.Find("GameDataManager").GetComponent<GameDataManager>().TutorialManyMonsterKillCount, User.TutorialMonsterDeadCount);
 	}
 
