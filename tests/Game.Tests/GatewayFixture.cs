@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using MySqlConnector;
 using UnityEngine;
 using Xunit;
 
 // What the tests that reach the gateway share: the http_proxy setting that db/server.sh writes, the game scene
-// built by the player's code, frames until an answer has been read, and fresh user names.
+// built by the player's code, frames until an answer has been read, fresh user names, the player's input
+// lines and the database rows.
 static class GatewayFixture
 {
 	public static void Require()
@@ -68,5 +71,59 @@ static class GatewayFixture
 	public static string NewName()
 	{
 		return "t" + Guid.NewGuid().ToString("N").Substring(0, 12);
+	}
+
+	// A fresh process on that settings folder: what the last run left in the scripts' static fields is gone.
+	public static void Launch(string strSettings)
+	{
+		EngineLoop.Reset();
+		MainRoot.NickName = string.Empty;
+		MainRoot.Password = string.Empty;
+		MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.None;
+		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
+		Scenes.Start(strSettings);
+	}
+
+	// A new account made through the terms and name pages; the lobby loads after this.
+	public static void NewAccount(string strName, string strPassword)
+	{
+		Until(() => Shown("이용약관에 동의합니다."));
+		Click("ConditionGUI OnConditionOk");
+		Until(() => Shown("4~10 Please enter a username."));
+		Click("wait 0.1");
+		Click("type UINickName " + strName);
+		Click("type UINickName " + strPassword);
+	}
+
+	// A line of input as the player reads it ("click" when no command is given); it must print nothing.
+	public static void Click(string strLine)
+	{
+		StringWriter Output = new StringWriter();
+		string[] Commands = { "click", "type", "wait", "key", "screen" };
+		PlayerInput.Execute(Commands.Contains(strLine.Split(' ')[0]) ? strLine : "click " + strLine, Output);
+		PlayerInput.Execute("wait 0.3", Output);
+		Assert.Equal("", Output.ToString());
+	}
+
+	// What the database holds in that column of the logged-in user's row.
+	public static int Saved(string strColumn, string strTable)
+	{
+		string strName = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>().UniqueID;
+		return Convert.ToInt32(Sql("SELECT `" + strColumn + "` FROM `" + strTable + "` WHERE UniqueName = @a", strName));
+	}
+
+	// Runs a statement with the values as @a, @b, ...; returns the first column of its first row.
+	public static object Sql(string strQuery, params object[] Values)
+	{
+		using (MySqlConnection Connection = new MySqlConnection("Server=" + Environment.GetEnvironmentVariable("GAME_DB_SOCKET") + ";Protocol=Unix;User ID=root;Database=compass2012"))
+		{
+			Connection.Open();
+			MySqlCommand Command = new MySqlCommand(strQuery, Connection);
+			for (int i = 0; i < Values.Length; i++)
+			{
+				Command.Parameters.AddWithValue("@" + (char)('a' + i), Values[i]);
+			}
+			return Command.ExecuteScalar();
+		}
 	}
 }

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using MySqlConnector;
 using UnityEngine;
 using Xunit;
 using static GatewayFixture;
@@ -16,14 +14,9 @@ public class ItemTests : IDisposable
 	public ItemTests()
 	{
 		Require();
-		Launch();
-		Until(() => Shown("이용약관에 동의합니다."));
-		Click("ConditionGUI OnConditionOk");
-		Until(() => Shown("4~10 Please enter a username."));
+		Launch(Settings);
 		string strName = NewName();
-		Click("wait 0.1");
-		Click("type UINickName " + strName);
-		Click("type UINickName pw" + strName);
+		NewAccount(strName, "pw" + strName);
 		InLobby();
 	}
 
@@ -37,8 +30,8 @@ public class ItemTests : IDisposable
 	[Fact]
 	public void ThreeIronstonesExchangedForACrystalForGoldAndSaved()
 	{
-		Give("MaterialQuantity0", 7);
-		Launch();
+		Sql("UPDATE HVZ_ClientMaterialTableInfoTStore SET MaterialQuantity0 = @a WHERE UniqueName = @b", 7, User.UniqueID);
+		Launch(Settings);
 		InLobby();
 		Click("StartMenuGUI OnCharacShopClick");
 		Until(() => Shown("Hunter"));
@@ -100,22 +93,11 @@ public class ItemTests : IDisposable
 		Assert.Equal(1, Saved("ItemQuantity1", "HVZ_ClientItemTableInfoTStore"));
 		Assert.Equal(0, Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
 
-		Launch();
+		Launch(Settings);
 		Until(() => GameObject.Find("GameItemDataSettings") != null);
 		GameItemDataScript Items = GameObject.Find("GameItemDataSettings").GetComponent<GameItemDataScript>();
 		Until(() => Items.LeadGameQuantity == 1);
 		Assert.Equal(1, Items.ShieldQuantity);
-	}
-
-	// A fresh process on this test's phone: a new user is asked for, a known one logs in by itself.
-	void Launch()
-	{
-		EngineLoop.Reset();
-		MainRoot.NickName = string.Empty;
-		MainRoot.Password = string.Empty;
-		MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.None;
-		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
-		Scenes.Start(Settings);
 	}
 
 	// The lobby once the day's attendance gold is held, with the attendance popup closed if it shows.
@@ -127,39 +109,6 @@ public class ItemTests : IDisposable
 		if (GameObject.Find("UIAttendance(Clone)") != null)
 		{
 			Click("UIAttendance OnPopupClose");
-		}
-	}
-
-	// A line of input as the player reads it ("click" when no command is given); it must print nothing.
-	static void Click(string strLine)
-	{
-		StringWriter Output = new StringWriter();
-		string[] Commands = { "click", "type", "wait" };
-		PlayerInput.Execute(Commands.Contains(strLine.Split(' ')[0]) ? strLine : "click " + strLine, Output);
-		PlayerInput.Execute("wait 0.3", Output);
-		Assert.Equal("", Output.ToString());
-	}
-
-	void Give(string strColumn, int nCount)
-	{
-		Query("UPDATE HVZ_ClientMaterialTableInfoTStore SET `" + strColumn + "` = @count WHERE UniqueName = @name", nCount);
-	}
-
-	// What the database holds in that column of this user's row.
-	int Saved(string strColumn, string strTable)
-	{
-		return Query("SELECT `" + strColumn + "` FROM `" + strTable + "` WHERE UniqueName = @name", 0);
-	}
-
-	int Query(string strSql, int nCount)
-	{
-		using (MySqlConnection Connection = new MySqlConnection("Server=" + Environment.GetEnvironmentVariable("GAME_DB_SOCKET") + ";Protocol=Unix;User ID=root;Database=compass2012"))
-		{
-			Connection.Open();
-			MySqlCommand Command = new MySqlCommand(strSql, Connection);
-			Command.Parameters.AddWithValue("@name", User.UniqueID);
-			Command.Parameters.AddWithValue("@count", nCount);
-			return Convert.ToInt32(Command.ExecuteScalar());
 		}
 	}
 }

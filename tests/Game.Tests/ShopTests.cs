@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using MySqlConnector;
 using UnityEngine;
 using Xunit;
 using static GatewayFixture;
@@ -17,19 +15,9 @@ public class ShopTests : IDisposable
 	public ShopTests()
 	{
 		Require();
-		EngineLoop.Reset();
-		MainRoot.NickName = string.Empty;
-		MainRoot.Password = string.Empty;
-		MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.None;
-		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
-		Scenes.Start(Directory.CreateTempSubdirectory("shop").FullName);
-		Until(() => Shown("이용약관에 동의합니다."));
-		Click("ConditionGUI OnConditionOk");
-		Until(() => Shown("4~10 Please enter a username."));
+		Launch(Directory.CreateTempSubdirectory("shop").FullName);
 		string strName = NewName();
-		Click("wait 0.1");
-		Click("type UINickName " + strName);
-		Click("type UINickName pw" + strName);
+		NewAccount(strName, "pw" + strName);
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
 		// The first day's attendance credits its gold once its stamp has shown; the popup closes after that.
 		Until(() => User.TotalGold == 1000);
@@ -158,28 +146,5 @@ public class ShopTests : IDisposable
 	static GameObject Tile(int nIndex)
 	{
 		return GameObject.Find("WeaponItemPanel").GetComponentsInChildren<UIWeaponState>()[nIndex].gameObject;
-	}
-
-	// A line of input as the player reads it ("click" when no command is given); it must print nothing.
-	static void Click(string strLine)
-	{
-		StringWriter Output = new StringWriter();
-		string[] Commands = { "click", "type", "wait", "key", "screen" };
-		PlayerInput.Execute(Commands.Contains(strLine.Split(' ')[0]) ? strLine : "click " + strLine, Output);
-		PlayerInput.Execute("wait 0.3", Output);
-		Assert.Equal("", Output.ToString());
-	}
-
-	// What the database holds in that column of this user's row.
-	int Saved(string strColumn, string strTable)
-	{
-		string strSocket = Environment.GetEnvironmentVariable("GAME_DB_SOCKET");
-		using (MySqlConnection Connection = new MySqlConnection("Server=" + strSocket + ";Protocol=Unix;User ID=root;Database=compass2012"))
-		{
-			Connection.Open();
-			MySqlCommand Command = new MySqlCommand("SELECT `" + strColumn + "` FROM `" + strTable + "` WHERE UniqueName = @name", Connection);
-			Command.Parameters.AddWithValue("@name", User.UniqueID);
-			return Convert.ToInt32(Command.ExecuteScalar());
-		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using MySqlConnector;
 using UnityEngine;
 using Xunit;
 using static GatewayFixture;
@@ -28,18 +27,8 @@ public class SocialTests : IDisposable
 	void Lobby()
 	{
 		Require();
-		EngineLoop.Reset();
-		MainRoot.NickName = string.Empty;
-		MainRoot.Password = string.Empty;
-		MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.None;
-		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
-		Scenes.Start(strSettings);
-		Until(() => Shown("이용약관에 동의합니다."));
-		Click("ConditionGUI OnConditionOk");
-		Until(() => Shown("4~10 Please enter a username."));
-		Click("wait 0.1");
-		Click("type UINickName " + strName);
-		Click("type UINickName pass");
+		Launch(strSettings);
+		NewAccount(strName, "pass");
 		Until(() => Shown("Lv.1") && GameObject.Find("UIAttendance(Clone)") != null);
 		Click("UIAttendance OnPopupClose");
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
@@ -73,14 +62,14 @@ public class SocialTests : IDisposable
 	public void MailboxTakeOneCreditsTheGoldGiftAndDeletesIt()
 	{
 		Lobby();
-		int nGold = Saved("TotalGold");
+		int nGold = Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore");
 		Sql("INSERT INTO HVZ_InviteFriendTableInfoTStore (UniqueName, SendUniqueName, OperatorGiftGold, Invited) VALUES (@a, @b, 500, 3)", strName, "운영자");
 		Click("StartMenuGUI OnMailBoxClick");
 		Until(() => Shown("운영자님이 골드를 500개 보내셨습니다."));
 		Click("HeartMessage OnMailboxAddHeart");
-		Until(() => Saved("TotalGold") == nGold + 500);
+		Until(() => Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore") == nGold + 500);
 
-		Until(() => Count("SELECT COUNT(*) FROM HVZ_InviteFriendTableInfoTStore WHERE UniqueName = @a", strName) == 0);
+		Until(() => Convert.ToInt32(Sql("SELECT COUNT(*) FROM HVZ_InviteFriendTableInfoTStore WHERE UniqueName = @a", strName)) == 0);
 		Assert.False(Shown("운영자님이 골드를 500개 보내셨습니다."));
 	}
 
@@ -88,14 +77,14 @@ public class SocialTests : IDisposable
 	public void MissionClaimPaysGoldAndSavesTheNextMissionOfTheChain()
 	{
 		Lobby();
-		int nGold = Saved("TotalGold");
+		int nGold = Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore");
 		GameObject.Find("ClientUserRecordData").GetComponent<UserRecordDataScript>().ZombieKillCount = 10;
 		Click("StartMenuGUI OnMissionClick");
 		Until(() => Shown("(10/10)"));
 		Click("Mission OnMissionTake");
-		Until(() => Saved("TotalGold") == nGold + 100);
+		Until(() => Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore") == nGold + 100);
 
-		Assert.Contains("102", Count<string>("SELECT MissionList FROM HVZ_ClientBaseTableInfoTStore WHERE UniqueName = @a", strName).Split(','));
+		Assert.Contains("102", ((string)Sql("SELECT MissionList FROM HVZ_ClientBaseTableInfoTStore WHERE UniqueName = @a", strName)).Split(','));
 		Until(() => Shown("좀비 50마리를 잡아라"));
 	}
 
@@ -118,8 +107,8 @@ public class SocialTests : IDisposable
 		EngineLoop.Run(0.5f);
 		Click("UIMessagePopup OnMessageYesClick");
 		Until(() => Shown(strRival + "님에게 영웅의 심장을 보냈습니다."));
-		Assert.Equal(1, Count("SELECT COUNT(*) FROM HVZ_InviteFriendTableInfoTStore WHERE UniqueName = @a AND SendUniqueName = @b AND Invited = 1", strRival, strName));
-		Assert.Equal(3, Saved("DaySendHeartBoxExp"));
+		Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM HVZ_InviteFriendTableInfoTStore WHERE UniqueName = @a AND SendUniqueName = @b AND Invited = 1", strRival, strName)));
+		Assert.Equal(3, Saved("DaySendHeartBoxExp", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]
@@ -162,58 +151,5 @@ public class SocialTests : IDisposable
 		Click("UIGameInfo OnPopupClose");
 		Assert.Null(GameObject.Find("GameInfoPopupObject"));
 		Assert.True(Shown("Lv.1"));
-	}
-
-	// A line of input as the player reads it ("click" when no command is given); it must print nothing.
-	static void Click(string strLine)
-	{
-		StringWriter Output = new StringWriter();
-		string[] Commands = { "click", "type", "wait", "key", "screen" };
-		PlayerInput.Execute(Commands.Contains(strLine.Split(' ')[0]) ? strLine : "click " + strLine, Output);
-		PlayerInput.Execute("wait 0.3", Output);
-		Assert.Equal("", Output.ToString());
-	}
-
-	int Saved(string strColumn)
-	{
-		return Count("SELECT `" + strColumn + "` FROM HVZ_ClientBaseTableInfoTStore WHERE UniqueName = @a", strName);
-	}
-
-	static int Count(string strQuery, params object[] Values)
-	{
-		return Convert.ToInt32(Count<object>(strQuery, Values));
-	}
-
-	static T Count<T>(string strQuery, params object[] Values)
-	{
-		using (MySqlConnection Connection = Open())
-		{
-			return (T)Command(Connection, strQuery, Values).ExecuteScalar();
-		}
-	}
-
-	static void Sql(string strQuery, params object[] Values)
-	{
-		using (MySqlConnection Connection = Open())
-		{
-			Command(Connection, strQuery, Values).ExecuteNonQuery();
-		}
-	}
-
-	static MySqlConnection Open()
-	{
-		MySqlConnection Connection = new MySqlConnection("Server=" + Environment.GetEnvironmentVariable("GAME_DB_SOCKET") + ";Protocol=Unix;User ID=root;Database=compass2012");
-		Connection.Open();
-		return Connection;
-	}
-
-	static MySqlCommand Command(MySqlConnection Connection, string strQuery, object[] Values)
-	{
-		MySqlCommand SqlCommand = new MySqlCommand(strQuery, Connection);
-		for (int i = 0; i < Values.Length; i++)
-		{
-			SqlCommand.Parameters.AddWithValue("@" + (char)('a' + i), Values[i]);
-		}
-		return SqlCommand;
 	}
 }

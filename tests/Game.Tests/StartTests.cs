@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using MySqlConnector;
 using UnityEngine;
 using Xunit;
 using static GatewayFixture;
@@ -32,12 +31,7 @@ public class StartTests : IDisposable
 	// A fresh process on this settings folder, through the intro until scene 1 has started.
 	void Launch()
 	{
-		EngineLoop.Reset();
-		MainRoot.NickName = string.Empty;
-		MainRoot.Password = string.Empty;
-		MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.None;
-		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
-		Scenes.Start(strFolder);
+		GatewayFixture.Launch(strFolder);
 		Until(() => GameObject.Find("MainRoot") != null);
 		EngineLoop.Frame();
 	}
@@ -48,11 +42,6 @@ public class StartTests : IDisposable
 			+ "<NoticeDay1>-1</NoticeDay1><NoticeDay2>-1</NoticeDay2><UniqueName>" + strName + "</UniqueName><Password>" + strPassword + "</Password></GameOption></root>");
 	}
 
-	static void Click(string strObject, string strFunction)
-	{
-		PlayerInput.Execute("click " + strObject + " " + strFunction, TextWriter.Null);
-	}
-
 	static void Type(string strText)
 	{
 		PlayerInput.Execute("type UINickName " + strText, TextWriter.Null);
@@ -61,20 +50,6 @@ public class StartTests : IDisposable
 	static bool Lobby()
 	{
 		return PlayerInput.ScreenLines().Exists(Line => Line.EndsWith("/MainLevelLabel \"1\""));
-	}
-
-	static int Sql(string strStatement, params (string, object)[] Values)
-	{
-		using (MySqlConnection Connection = new MySqlConnection("Server=" + Environment.GetEnvironmentVariable("GAME_DB_SOCKET") + ";Protocol=Unix;User ID=root;Database=compass2012"))
-		{
-			Connection.Open();
-			MySqlCommand Command = new MySqlCommand(strStatement, Connection);
-			foreach ((string strName, object Value) in Values)
-			{
-				Command.Parameters.AddWithValue(strName, Value);
-			}
-			return Command.ExecuteNonQuery();
-		}
 	}
 
 	static string UnregisterTime(string strName)
@@ -133,17 +108,17 @@ public class StartTests : IDisposable
 		Until(() => Shown("이용약관에 동의합니다."));
 		UISprite OkButton = GameObject.Find("ConditionButtonSprite").GetComponent<UISprite>();
 
-		Click("ConditionGUI", "OnConditionCheck0");
+		Click("ConditionGUI OnConditionCheck0");
 		Assert.False(OkButton.collider.enabled);
 		Assert.False(GameObject.Find("ConditionCheckSprite0").GetComponent<UISprite>().enabled);
-		Click("ConditionGUI", "OnConditionCheck1");
-		Click("ConditionGUI", "OnConditionCheck0");
+		Click("ConditionGUI OnConditionCheck1");
+		Click("ConditionGUI OnConditionCheck0");
 		Assert.False(OkButton.collider.enabled);
-		Click("ConditionGUI", "OnConditionCheck1");
+		Click("ConditionGUI OnConditionCheck1");
 		Assert.True(OkButton.collider.enabled);
 		Assert.Equal(Color.white, OkButton.color);
 
-		Click("ConditionGUI", "OnConditionOk");
+		Click("ConditionGUI OnConditionOk");
 		Assert.Contains("<Condition>1</Condition>", File.ReadAllText(SettingsFile));
 	}
 
@@ -152,12 +127,12 @@ public class StartTests : IDisposable
 	{
 		string strTaken = NewName();
 		string strName = NewName();
-		Sql("INSERT INTO HVZ_ClientBaseTableInfoTStore (UniqueName, Password) VALUES (@name, 'other1')", ("@name", strTaken));
+		Sql("INSERT INTO HVZ_ClientBaseTableInfoTStore (UniqueName, Password) VALUES (@a, 'other1')", strTaken);
 		try
 		{
 			Launch();
 			Until(() => Shown("이용약관에 동의합니다."));
-			Click("ConditionGUI", "OnConditionOk");
+			Click("ConditionGUI OnConditionOk");
 			Until(() => Shown("4~10 Please enter a username."));
 			EngineLoop.Frame();
 			Type(strTaken);
@@ -175,7 +150,7 @@ public class StartTests : IDisposable
 		}
 		finally
 		{
-			Sql("DELETE FROM HVZ_ClientBaseTableInfoTStore WHERE UniqueName = @name", ("@name", strTaken));
+			Sql("DELETE FROM HVZ_ClientBaseTableInfoTStore WHERE UniqueName = @a", strTaken);
 		}
 	}
 
@@ -197,7 +172,7 @@ public class StartTests : IDisposable
 		Assert.Equal(MainRoot.ConnectDatabaseEventChangeReason.Done, MainRoot.ConnectEventReason);
 		Assert.Equal(string.Empty, GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>().strLeftConnectTime);
 
-		Click("UIMessagePopup", "OnMessageOkClick");
+		Click("UIMessagePopup OnMessageOkClick");
 		Assert.True(Application.HasQuit);
 	}
 
@@ -209,13 +184,13 @@ public class StartTests : IDisposable
 		MainRoot.NickName = strName;
 		MainRoot.Password = "pass1";
 		Step(Root.GetComponent<SqlTableEditor>().CreateUserDatabase);
-		Sql("UPDATE HVZ_ClientBaseTableInfoTStore SET UnregisterTime = @time WHERE UniqueName = @name",
-			("@time", DateTime.Now.AddDays(-13).ToString("yyyy-MM-dd HH:mm:ss")), ("@name", strName));
+		Sql("UPDATE HVZ_ClientBaseTableInfoTStore SET UnregisterTime = @a WHERE UniqueName = @b",
+			DateTime.Now.AddDays(-13).ToString("yyyy-MM-dd HH:mm:ss"), strName);
 
 		WriteSettings(strName, "pass1");
 		Launch();
 		Until(() => Shown("회원 탈퇴를 철회하시겠습니까?"));
-		Click("UIMessagePopup", "OnMessageYesClick");
+		Click("UIMessagePopup OnMessageYesClick");
 
 		Until(Lobby);
 		Assert.Equal("0", UnregisterTime(strName));
@@ -226,8 +201,8 @@ public class StartTests : IDisposable
 	{
 		Launch();
 		Until(() => Shown("이용약관에 동의합니다."));
-		Click("ConditionGUI", "OnConditionOk");
-		Click("StartLoadingGUI", "OnGuestLogin");
+		Click("ConditionGUI OnConditionOk");
+		Click("StartLoadingGUI OnGuestLogin");
 		Until(() => MainRoot.MainSceneEventReason == MainRoot.SceneEventChangeReason.MainGameScene);
 
 		Assert.False(GameObject.Find("MainPauseSprite").GetComponent<UISprite>().enabled);
