@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Brings up (or stops) MariaDB with the game's database and the gateway stand-in (stubs/GameServer).
 #   db/server.sh start <dir>   installs mariadb-server if absent, starts mysqld on <dir>/data with its socket at <dir>/mysqld.sock,
-#                              loads db/schema.sql, starts the gateway on a free port of 127.0.0.1 and writes <dir>/env.sh
+#                              loads db/schema.sql into a new data folder, starts the gateway on a free port of 127.0.0.1 and writes <dir>/env.sh
 #                              (export http_proxy=http://127.0.0.1:<port> and GAME_DB_SOCKET) for the game or the tests to source.
 #   db/server.sh stop <dir>    stops both.
 set -euo pipefail
@@ -54,7 +54,10 @@ start)
 		sleep 0.1
 	done
 	mariadb-admin --no-defaults --socket="$socket" -uroot ping >/dev/null || { cat "$dir/mysqld.err"; exit 1; }
-	mariadb --no-defaults --socket="$socket" -uroot <"$root/db/schema.sql"
+	# The schema is loaded into a new data folder only, so the accounts stay from one start to the next.
+	if ! mariadb --no-defaults --socket="$socket" -uroot -e "USE compass2012" 2>/dev/null; then
+		mariadb --no-defaults --socket="$socket" -uroot <"$root/db/schema.sql"
+	fi
 
 	dotnet build "$root/stubs/GameServer/GameServer.csproj" --artifacts-path "$dir/build" >"$dir/gateway-build.log" 2>&1 || { cat "$dir/gateway-build.log"; exit 1; }
 	GAME_DB_SOCKET="$socket" nohup dotnet "$dir/build/bin/GameServer/debug/GameServer.dll" 0 </dev/null >"$dir/gateway.log" 2>&1 &

@@ -88,6 +88,9 @@ public static partial class Scenes
 		Monster("KangsiPrefab_a01", "MobChinese", typeof(ChineseMobAnimation));
 		Monster("ManPrefab_a01", "MobMan", typeof(ManAnimation));
 		Monster("WomanPrefab_a01", "MobWoman", typeof(WomanAnimation));
+		Monster("ZombiePrefab_Fireball", "MobZombie", typeof(MobAnimation));
+		Monster("NPC_Man", "MobMan", typeof(ManAnimation));
+		Monster("NPC_Woman", "MobWoman", typeof(WomanAnimation));
 		GameObject Gold = Monster("GoldZombiePrefab", "MobGold", typeof(GoldMobAnimation));
 		Gold.GetComponent<GoldMobAnimation>().CoinParentObject = Obj(Gold, "CoinParent");
 		GameObject Dragon = Monster("DragonPrefab", "MobDragon", typeof(DragonBossAnimation));

@@ -146,7 +146,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void TutorialFromTheOptionsTeachesTheKillsSparesTheTownspersonAndDefusesTheBomb()
+	public void TutorialFromTheOptionsTeachesTheKillsTheTownspersonTheBombAndTheFireballThenSavesTheReward()
 	{
 		NewUserInLobby();
 		Do("click StartMenuGUI OnOptionClick");
@@ -161,9 +161,10 @@ public class FightTests
 		Transform View = Camera.main.transform;
 		float fDragX = 0;
 		// Taps close each panel; a monster or the bomb is turned to with a drag and tapped at its place on the screen.
-		for (int i = 0; i < 30 * 300 && Tutorial.enTutorialEvent < UITutorial.TutorialEvent.TutorialDynamiteSuccess; i++)
+		// The fire zombie is left alone: the step passes when its fireball has flown without hitting.
+		for (int i = 0; i < 30 * 300 && Tutorial.enTutorialEvent < UITutorial.TutorialEvent.TutorialSuccess; i++)
 		{
-			BoxCollider Target = Nearest(View);
+			BoxCollider Target = Tutorial.enTutorialEvent == UITutorial.TutorialEvent.TutorialFireball ? null : Nearest(View);
 			Vector3 Way = Target == null ? Vector3.zero : Target.transform.position - View.position;
 			float fTurn = Target == null ? 0 : Turn(View, Way);
 			if (System.Math.Abs(fTurn) > 20 || (fDragX > 0 && System.Math.Abs(fTurn) > 4))
@@ -192,8 +193,9 @@ public class FightTests
 			}
 			EngineLoop.Frame();
 		}
-		Assert.Equal(UITutorial.TutorialEvent.TutorialDynamiteSuccess, Tutorial.enTutorialEvent);
+		Assert.Equal(UITutorial.TutorialEvent.TutorialSuccess, Tutorial.enTutorialEvent);
 		Assert.Equal(GameObject.Find("GameDataManager").GetComponent<GameDataManager>().TutorialManyMonsterKillCount, User.TutorialMonsterDeadCount);
+		Until(() => Saved("TutorialReward", "HVZ_ClientBaseTableInfoTStore") == 1);
 	}
 
 	// Plays as a player would until the condition holds: turns the view to the nearest monster (not a
