@@ -199,6 +199,8 @@ public class ClientUserDataScript : MonoBehaviour
 				userTable.user_id = UniqueID;
 				ScoreTableScript.DicUserInfomationTableList.Add(UniqueID, userTable);
 			}
+			// The player's own row, made here or read with the week's ranking, is the local user's.
+			ScoreTableScript.DicUserInfomationTableList[UniqueID].localUser = true;
 			return ScoreTableScript.DicUserInfomationTableList[UniqueID];
 		}
 	}

@@ -382,6 +382,7 @@ public class UIMessagePopup : MonoBehaviour {
                 GameObject soundManager = GameObject.Find("GUISound");
                 GUISound guiSound = soundManager.GetComponent<GUISound>();
                 guiSound.PlayMainSceneGUIRockClickSound();
+                GUIManagerScript.OpenConnectUI( UIConnect.ConnectFlag.InviteFriend );
                 break;
             }
             case PopupType.BOASTFRIEND_SENDMESSAGE:
@@ -389,6 +390,7 @@ public class UIMessagePopup : MonoBehaviour {
                 GameObject soundManager = GameObject.Find("GUISound");
                 GUISound guiSound = soundManager.GetComponent<GUISound>();
                 guiSound.PlayMainSceneGUIRockClickSound();
+                GUIManagerScript.OpenConnectUI( UIConnect.ConnectFlag.BoastFriend );
                 break;
             }
             case PopupType.GIFTCASH:
@@ -396,6 +398,7 @@ public class UIMessagePopup : MonoBehaviour {
                 GameObject soundManager = GameObject.Find("GUISound");
                 GUISound guiSound = soundManager.GetComponent<GUISound>();
                 guiSound.PlayMainSceneGUIRockClickSound();
+                UICashBuyScript.PurchaseCashItem();
                 break;
             }
             case PopupType.MP_BOX:
@@ -426,6 +429,7 @@ public class UIMessagePopup : MonoBehaviour {
                 GameObject soundManager = GameObject.Find("GUISound");
                 GUISound guiSound = soundManager.GetComponent<GUISound>();
                 guiSound.PlayMainSceneGUIRockClickSound();
+                GUIManagerScript.OpenConnectUI( UIConnect.ConnectFlag.Unregister );
                 break;
             }
             case PopupType.UNREGISTER_CANCEL:
