@@ -82,6 +82,11 @@ public static partial class Scenes
 		}
 
 		Monster("ZombiePrefab_a01", "MobZombie", typeof(MobAnimation));
+		// The start rush's zombies a01..a04, b01..b04 and c01..c04 (the rush pattern loads them), with a01's values.
+		for (int i = 1; i < 12; i++)
+		{
+			Monster("ZombiePrefab_" + "abc"[i / 4] + "0" + (i % 4 + 1), "MobZombie", typeof(MobAnimation), "ZombiePrefab_a01");
+		}
 		Monster("MummyPrefab_a01", "MobMirra", typeof(MobAnimation));
 		Monster("FrankenPrefab_a01", "MobZombie", typeof(MobAnimation));
 		Monster("FireZombiePrefab_a01", "MobZombie", typeof(MobAnimation));
@@ -133,14 +138,14 @@ public static partial class Scenes
 
 	/// <summary>
 	/// A monster, boss, bomb or material drop: its script on a body that shots hit (a box collider and
-	/// the tag MobManager.HitMob reads), with its clips and values from data/Monster/&lt;name&gt;.json.
+	/// the tag MobManager.HitMob reads), with its clips and values from data/Monster/&lt;name&gt;.json (or strData's).
 	/// </summary>
-	static GameObject Monster(string strName, string strTag, System.Type Script)
+	static GameObject Monster(string strName, string strTag, System.Type Script, string strData = null)
 	{
 		GameObject Root = Prefab("Prefabs/Monster/" + strName, strName, typeof(BoxCollider), typeof(Animation), typeof(AudioSource), Script);
 		Root.tag = strTag;
 		Wire(Root.GetComponent(Script));
-		DesignerData.Apply(Root, "Monster/" + strName);
+		DesignerData.Apply(Root, "Monster/" + (strData ?? strName));
 		return Root;
 	}
 

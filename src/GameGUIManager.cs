@@ -295,6 +295,8 @@ public class GameGUIManager : MonoBehaviour
 
 		GameObject PlayerObject = GameObject.Find("Player");
 		PlayerManager PlayerScript = PlayerObject.GetComponent<PlayerManager>();
+		// The fallen hero is gone only at the frame's end: it must not see the game scene with no HP first.
+		GetScenePage<UIMainGame>("MainGameGUI").CurrentPlayerScript.enabled = false;
 		PlayerScript.DestoryCharacter();
 		PlayerScript.CreateCharacter();
 

@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static GatewayFixture;
+
+// Items taken into a game, the pause menu's restart and the result's level-up and ranking, for a new
+// account. What a test needs (items, experience) is put in the gateway's rows before a login.
+public class BattleItemTests : IDisposable
+{
+	ClientUserDataScript User;
+	MainRoot Root;
+	string Settings = Directory.CreateTempSubdirectory("items").FullName;
+
+	public BattleItemTests()
+	{
+		Require();
+		Launch(Settings);
+		string strName = NewName();
+		NewAccount(strName, "pw" + strName);
+		InLobby();
+	}
+
+	public void Dispose()
+	{
+		MainRoot.NickName = string.Empty;
+		MainRoot.Password = string.Empty;
+		EngineLoop.Reset();
+	}
+
+	[Fact]
+	public void StartRushThrowsAGrenadeIntoTheRushThenTheShieldTakesTheFirstHit()
+	{
+		Items("ItemQuantity0 = 1, ItemQuantity2 = 1");
+		StartGame();
+		Assert.Equal(0, Saved("ItemQuantity0", "HVZ_ClientItemTableInfoTStore"));
+		Assert.Equal(0, Saved("ItemQuantity2", "HVZ_ClientItemTableInfoTStore"));
+		GameDataManager Data = GameObject.Find("GameDataManager").GetComponent<GameDataManager>();
+		Until(() => Data.StartRushEnabled == 0 && Data.ShieldEnabled == 0);
+
+		Assert.True(User.MonsterDeadCount > 0);
+		Assert.Equal(User.CurrentScore.ToString("N0"), GameObject.Find("CurrentScoreLabel").GetComponent<UILabel>().text);
+		int nHP = Hero().CurrentCharacterHP;
+		Hero().UpdateHitDamage(10);
+		Assert.Equal(nHP, Hero().CurrentCharacterHP);
+		Hero().UpdateHitDamage(10);
+		Assert.Equal(nHP - 10, Hero().CurrentCharacterHP);
+	}
+
+	[Fact]
+	public void HealthItemFillsTheHeroUpOnce()
+	{
+		Items("ItemQuantity4 = 1");
+		StartGame();
+		int nHP = Hero().CurrentCharacterHP;
+		Hero().UpdateHitDamage(20);
+		Assert.True(GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().enabled);
+
+		Click("MainGameGUI OnItemSlot1Click");
+
+		Assert.Equal(nHP, Hero().CurrentCharacterHP);
+		Assert.False(GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().enabled);
+		Assert.Equal(0, GameObject.Find("GameItemDataSettings").GetComponent<GameItemDataScript>().HealthQuantity);
+	}
+
+	[Fact]
+	public void LeadGameLetsAnotherHeroGoOnAfterADeath()
+	{
+		Items("ItemQuantity1 = 1");
+		StartGame();
+		Hero().UpdateHitDamage(9999);
+		Until(() => GameObject.Find("LeadGameButtonObject") != null);
+
+		Click("UILeadGame OnLeadGameClick");
+		Click("UILeadGame OnHeroClick1");
+
+		Assert.Null(GameObject.Find("LeadGameSelectObject"));
+		Assert.Equal(1, User.LeadSelectedCharacter);
+		Assert.True(Hero().CurrentCharacterHP > 0);
+		Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);
+	}
+
+	[Fact]
+	public void RandomBoxReviveBringsTheHeroBackAtHalfHealthOnce()
+	{
+		Items("ItemQuantity5 = " + (int)UIItemSelect.RandomBoxType.Revive);
+		StartGame();
+		int nHP = Hero().CurrentCharacterHP;
+
+		Hero().UpdateHitDamage(9999);
+		EngineLoop.Frame();
+		Assert.Equal(nHP / 2, Hero().CurrentCharacterHP);
+		Hero().UpdateHitDamage(9999);
+		Until(() => GameObject.Find("ResultScoreLabel") != null);
+	}
+
+	[Fact]
+	public void PauseMenuRestartOpensTheItemSelectAndTheNextGameTakesAHeart()
+	{
+		StartGame();
+		int nHeart = User.TotalStartCoin;
+		Click("MainGameGUI OnPauseClick");
+		Click("UIMainMenu OnRestartClick");
+		Click("wait 0.7");
+		Assert.Equal(MainRoot.SceneEventChangeReason.MainSelectScene, MainRoot.MainSceneEventReason);
+		Assert.Equal(nHeart, User.TotalStartCoin);
+
+		Click("StartMenuGUI OnGameStartClick");
+		Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);
+		Assert.Equal(nHeart - 1, User.TotalStartCoin);
+		Assert.Equal(nHeart - 1, Saved("TotalHeart", "HVZ_ClientBaseTableInfoTStore"));
+	}
+
+	[Fact]
+	public void ResultLevelsUpAndSavesTheLevelAndTheWeeksScore()
+	{
+		Sql("UPDATE HVZ_ClientBaseTableInfoTStore SET PlayerCurrentExp = 99 WHERE UniqueName = @a", User.UniqueID);
+		Items("ItemQuantity0 = 1");
+		StartGame();
+		GameDataManager Data = GameObject.Find("GameDataManager").GetComponent<GameDataManager>();
+		Until(() => Data.StartRushEnabled == 0);
+		Hero().UpdateHitDamage(9999);
+		Until(() => GameObject.Find("ResultScoreLabel") != null);
+
+		Click("ResultGUI OnMainSceneClick");
+		Assert.Equal("Lv. 2", GameObject.Find("UserLevelLabel").GetComponent<UILabel>().text);
+		Until(() => Saved("PlayerLevel", "HVZ_ClientBaseTableInfoTStore") == 2);
+		Assert.Equal(User.CurrentScore, Saved("TotalScore", "HVZ_UserTableInfoTStore"));
+	}
+
+	// Items held by the gateway, given before a fresh login to the lobby.
+	void Items(string strItems)
+	{
+		Sql("UPDATE HVZ_ClientItemTableInfoTStore SET " + strItems + " WHERE UniqueName = @a", User.UniqueID);
+		Launch(Settings);
+		InLobby();
+	}
+
+	PlayerAnimation Hero()
+	{
+		return GameObject.Find("MainGameGUI").GetComponent<UIMainGame>().CurrentPlayerScript;
+	}
+
+	// The lobby once the day's attendance gold is held, with the attendance popup closed if it shows.
+	void InLobby()
+	{
+		Until(() => GameObject.Find("ClientUserData") != null);
+		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
+		Until(() => User.TotalGold > 0 && GameObject.Find("MainGoldLabel") != null);
+		if (GameObject.Find("UIAttendance(Clone)") != null)
+		{
+			Click("UIAttendance OnPopupClose");
+		}
+		Root = GameObject.Find("MainRoot").GetComponent<MainRoot>();
+	}
+
+	// The ready button, then the start button; frames run until the countdown has passed and the first wave plays.
+	void StartGame()
+	{
+		Click("StartMenuGUI OnReadyGameClick");
+		Click("wait 0.7");
+		Click("StartMenuGUI OnGameStartClick");
+		Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);
+	}
+}
