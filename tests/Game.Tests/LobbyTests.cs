@@ -87,6 +87,27 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
+	public void OwnRankRowBlocksMessagesAndSavesIt()
+	{
+		// The player's row is in the week's ranking once it has a score this week, read at the next login.
+		string strName = User.UniqueID;
+		int nWeek = (DateTime.Now - new DateTime(2013, 9, 26)).Days / 7;
+		Sql("UPDATE HVZ_UserTableInfoTStore SET CurrentWeeks = @a, TotalScore = 12345 WHERE UniqueName = @b", nWeek, strName);
+		Launch(strSettings);
+		Until(() => Shown(strName) && Shown("12,345"));
+
+		GameObject Row = EngineLoop.AllObjects.First(Object => Object.name == "UserNameLabel" && Object.GetComponent<UILabel>().text == strName).transform.parent.gameObject;
+		UISprite HeartState = Row.transform.Find("UserHeartObject/HeartStateSprite").GetComponent<UISprite>();
+		Assert.Equal("heart_me_on", HeartState.spriteName);
+		Row.SendMessage("OnHeartStateClick", SendMessageOptions.RequireReceiver);
+		EngineLoop.Run(0.5f);
+		Assert.True(Shown("수신 거부를 하면 친구들에게 하트를 받을수 없습니다.\n수신거부 하시겠습니까? "));
+		Click("UIMessagePopup OnMessageYesClick");
+		Until(() => Saved("userMessageBlocked", "HVZ_UserTableInfoTStore") == 1);
+		Assert.Equal("heart_off", HeartState.spriteName);
+	}
+
+	[Fact]
 	public void MpBoxOpensAndItsRewardIsSaved()
 	{
 		User.OpenBoxCurrentCount = 1;
