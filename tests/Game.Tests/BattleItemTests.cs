@@ -12,6 +12,7 @@ public class BattleItemTests : IDisposable
 	ClientUserDataScript User;
 	MainRoot Root;
 	string Settings = Directory.CreateTempSubdirectory("items").FullName;
+	string strRival = NewName();
 
 	public BattleItemTests()
 	{
@@ -24,6 +25,7 @@ public class BattleItemTests : IDisposable
 
 	public void Dispose()
 	{
+		Sql("DELETE FROM HVZ_UserTableInfoTStore WHERE UniqueName = @a", strRival);
 		MainRoot.NickName = string.Empty;
 		MainRoot.Password = string.Empty;
 		EngineLoop.Reset();
@@ -70,15 +72,20 @@ public class BattleItemTests : IDisposable
 		Items("ItemQuantity1 = 1");
 		StartGame();
 		Hero().UpdateHitDamage(9999);
-		Until(() => GameObject.Find("LeadGameButtonObject") != null);
+		// The page is set (its hero list hidden) from the frame after it opens.
+		Until(() => GameObject.Find("LeadGameButtonObject") != null && GameObject.Find("LeadGameSelectObject") == null);
 
 		Click("UILeadGame OnLeadGameClick");
+		Assert.Equal(0, GameObject.Find("GameItemDataSettings").GetComponent<GameItemDataScript>().LeadGameQuantity);
 		Click("UILeadGame OnHeroClick1");
 
 		Assert.Null(GameObject.Find("LeadGameSelectObject"));
 		Assert.Equal(1, User.LeadSelectedCharacter);
 		Assert.True(Hero().CurrentCharacterHP > 0);
 		Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);
+		Hero().UpdateHitDamage(9999);
+		Until(() => GameObject.Find("ResultScoreLabel") != null);
+		Until(() => Saved("ItemQuantity1", "HVZ_ClientItemTableInfoTStore") == 0);
 	}
 
 	[Fact]
@@ -113,8 +120,12 @@ public class BattleItemTests : IDisposable
 	}
 
 	[Fact]
-	public void ResultLevelsUpAndSavesTheLevelAndTheWeeksScore()
+	public void ResultLevelsUpPassesAFriendAndSavesTheLevelAndTheWeeksScore()
 	{
+		// The player is on this week's ranking (score 1) below a friend with 2.
+		int nWeek = (DateTime.Now - new DateTime(2013, 9, 26)).Days / 7;
+		Sql("UPDATE HVZ_UserTableInfoTStore SET TotalScore = 1, CurrentWeeks = @b WHERE UniqueName = @a", User.UniqueID, nWeek);
+		Sql("INSERT INTO HVZ_UserTableInfoTStore (UserID, UniqueName, LastSelectedWeapon, TotalScore, CurrentWeeks, BestScore, BestKillCount) VALUES (FLOOR(1000000 + RAND() * 1000000000), @a, 101, 2, @b, 2, 1)", strRival, nWeek);
 		Sql("UPDATE HVZ_ClientBaseTableInfoTStore SET PlayerCurrentExp = 99 WHERE UniqueName = @a", User.UniqueID);
 		Items("ItemQuantity0 = 1");
 		StartGame();
@@ -125,6 +136,8 @@ public class BattleItemTests : IDisposable
 
 		Click("ResultGUI OnMainSceneClick");
 		Assert.Equal("Lv. 2", GameObject.Find("UserLevelLabel").GetComponent<UILabel>().text);
+		Click("UILevelUp OnPopupClose");
+		Assert.NotNull(GameObject.Find("UIRankChange(Clone)"));
 		Until(() => Saved("PlayerLevel", "HVZ_ClientBaseTableInfoTStore") == 2);
 		Assert.Equal(User.CurrentScore, Saved("TotalScore", "HVZ_UserTableInfoTStore"));
 	}
