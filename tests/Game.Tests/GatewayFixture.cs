@@ -95,14 +95,27 @@ static class GatewayFixture
 		Click("type UINickName " + strPassword);
 	}
 
-	// A line of input as the player reads it ("click" when no command is given); it must print nothing.
+	// A line of input as the player reads it ("click" when no command is given); it must print nothing,
+	// and nothing it sets going may throw (the engine prints what a handler throws and goes on).
 	public static void Click(string strLine)
 	{
 		StringWriter Output = new StringWriter();
+		StringWriter Printed = new StringWriter();
+		TextWriter Console0 = Console.Out;
 		string[] Commands = { "click", "type", "wait", "key", "screen" };
-		PlayerInput.Execute(Commands.Contains(strLine.Split(' ')[0]) ? strLine : "click " + strLine, Output);
-		PlayerInput.Execute("wait 0.3", Output);
+		Console.SetOut(Printed);
+		try
+		{
+			PlayerInput.Execute(Commands.Contains(strLine.Split(' ')[0]) ? strLine : "click " + strLine, Output);
+			PlayerInput.Execute("wait 0.3", Output);
+		}
+		finally
+		{
+			Console.SetOut(Console0);
+			Console0.Write(Printed.ToString());
+		}
 		Assert.Equal("", Output.ToString());
+		Assert.DoesNotContain("Exception: ", Printed.ToString());
 	}
 
 	// What the database holds in that column of the logged-in user's row.
