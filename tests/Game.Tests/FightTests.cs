@@ -9,8 +9,8 @@ using static GatewayFixture;
 // and buttons in the game, the result and what the gateway saved.
 public class FightTests
 {
-	ClientUserDataScript User;
-	MainRoot Root;
+	internal ClientUserDataScript User;
+	internal MainRoot Root;
 
 	[Fact]
 	public void StartSpendsAHeartArmsTheGrenadeAndRunsTheCountdown()
@@ -200,7 +200,7 @@ public class FightTests
 
 	// Plays as a player would until the condition holds: turns the view to the nearest monster (not a
 	// townsperson) with a drag on the left half, then holds fire on the right half while it stays ahead.
-	static void Fight(System.Func<bool> Done)
+	internal static void Fight(System.Func<bool> Done)
 	{
 		Transform View = Camera.main.transform;
 		float fDragX = 0;
@@ -245,7 +245,7 @@ public class FightTests
 		return EngineLoop.AllObjects.Where(Object => Object.activeInHierarchy).Select(Object => Object.GetComponent<MobAnimation>()).Where(Script => Script != null).ToArray();
 	}
 
-	void NewUserInLobby()
+	internal void NewUserInLobby()
 	{
 		Require();
 		EngineLoop.Reset();
@@ -269,7 +269,7 @@ public class FightTests
 
 	// The ready button, a grenade bought in the item select (or none), the start button; frames run until
 	// the countdown has passed and the first wave plays.
-	void StartGame(bool bGrenade)
+	internal void StartGame(bool bGrenade)
 	{
 		Do("click StartMenuGUI OnReadyGameClick");
 		EngineLoop.Run(1.0f);
