@@ -17,6 +17,8 @@ public static partial class Scenes
 
 		GameObject LobbyObject = Obj(null, "MainLobbyScenePrefab", typeof(AudioSource), typeof(OpeningBreathSound));
 		LobbyObject.GetComponent<OpeningBreathSound>().audioSource = LobbyObject.GetComponent<AudioSource>();
+		// The inspector's breath clip: the loading stages' "음 ~" breathing sound.
+		LobbyObject.GetComponent<OpeningBreathSound>().BreathSoundClip = Resources.Load("Sound/GUISound/loading_sound01", typeof(AudioClip)) as AudioClip;
 		Obj(LobbyObject, "OpeningHeroRoot");
 		GameObject LobbyQuad = Obj(LobbyObject, "LobbyBGQuad", typeof(MeshRenderer));
 		GameObject ParticleObject = Hidden(null, "MainParticlePrefab");
