@@ -99,8 +99,14 @@ public class FriendTests : IDisposable
 		Lobby();
 		Click("StartMenuGUI OnBuyCashClick");
 		Click("CashBuyGUI OnGiftCashClick1");
-		// The friend comes after the list's first rows: a drag down to its page builds its row.
-		GameObject.Find("GiftPanel_ClipView").transform.localPosition = new Vector3(0f, 1680f, 0f);
+		// The friend comes after the list's first rows: the list is dragged down a page of ten rows at a
+		// time, as a user would, until its row is built.
+		Transform Panel = GameObject.Find("GiftPanel_ClipView").transform;
+		for (int nPage = 1; nPage <= 20 && !Shown("옛친구님에게 크리스탈을"); nPage++)
+		{
+			Panel.localPosition = new Vector3(0f, nPage * 560f, 0f);
+			EngineLoop.Run(0.2f);
+		}
 		Until(() => Shown("옛친구님에게 크리스탈을"));
 		TapRow("옛친구님에게 크리스탈을");
 		Assert.True(Shown("옛친구님에게 크리스탈 10개를\n선물하시겠습니까?"));

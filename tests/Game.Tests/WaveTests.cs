@@ -8,6 +8,7 @@ public class WaveTests
 	// Wave 9 (level 8) brings the dragon (pattern 6) or Vayne (pattern 7) with the monsters they call;
 	// the boss's HP is lowered and the hero's raised for a new hero. The boss's death clears the pattern and the wave goes on.
 	[Theory]
+	[InlineData(6)]
 	[InlineData(7)]
 	public void BossComesTakesShotsDiesAndTheWaveGoesOn(int nPattern)
 	{
@@ -17,7 +18,7 @@ public class WaveTests
 		PatternDesign Boss = GameObject.Find("GameDataManager").GetComponent<GameDataManager>().PatternDesign[nPattern];
 		if (Boss.DragonBoss)
 		{
-			Boss.DragonPattern.MaxDragonHP = 300;
+			Boss.DragonPattern.MaxDragonHP = 50;
 		}
 		else
 		{
