@@ -186,7 +186,7 @@ public class ClientUserDataScript : MonoBehaviour
 
 	/// <summary>
 	/// The user's own row of the ranking table. A user with no score this week has no row from the
-	/// server, so one is added under UniqueID, as SqlTableEditor adds the rows it reads.
+	/// server, so one is added under UniqueID to the week's list, as SqlTableEditor adds the rows it reads.
 	/// </summary>
 	public UserInfomationTable ClientUserTable
 	{
@@ -198,6 +198,7 @@ public class ClientUserDataScript : MonoBehaviour
 				userTable.nickname = UniqueID;
 				userTable.user_id = UniqueID;
 				ScoreTableScript.DicUserInfomationTableList.Add(UniqueID, userTable);
+				ScoreTableScript.FriendUserTableList.Add(userTable);
 			}
 			// The player's own row, made here or read with the week's ranking, is the local user's.
 			ScoreTableScript.DicUserInfomationTableList[UniqueID].localUser = true;

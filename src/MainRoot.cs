@@ -817,6 +817,8 @@ public class MainRoot : MonoBehaviour
 	public void SetLogout()
 	{
 		Release();
+		// The week's ranking is the logged-out user's: the next login reads its own.
+		ScoreTableScript.Release();
 		bLogout = true;
         bConditionPage = false;
         // Logging out clears the saved Condition flag and resets the loading state to None, so the

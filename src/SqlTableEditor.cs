@@ -377,6 +377,8 @@ public class SqlTableEditor : MonoBehaviour
 				
 				if (nCount > 0)
 				{
+					MainRootScript.ModifyXml("/root/GameOption", "UniqueName", MainRoot.NickName);
+					MainRootScript.ModifyXml("/root/GameOption", "Password", MainRoot.Password);
 					MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.GetGameDatabase;
 				}
 				else
@@ -1185,6 +1187,19 @@ public class SqlTableEditor : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A too short ID or password asks again, as a taken ID does. While the prompt is still up
+	/// nothing was typed yet (the time query's turn on a new phone), so there is nothing to ask.
+	/// </summary>
+	void AskLoginAgain()
+	{
+		if (MainRootScript.UIStartLoadingScript.NickName.activeSelf == false)
+		{
+			GUIManagerScript.OpenMessagePopup(UIMessagePopup.PopupType.DEFAULT_MESSAGE, UIMessagePopup.PopupStyle.POPUP_OK, "사용중이거나 잘못된 아이디입니다.");
+			MainRootScript.UIStartLoadingScript.NickName.SetActive(true);
+		}
+	}
+
 	// 접속 서버 시간
 	public void CurrentTimeInfomation()
 	{
@@ -1196,10 +1211,12 @@ public class SqlTableEditor : MonoBehaviour
 		WWWForm post = new WWWForm();
 		if (MainRoot.NickName.Length < 4)
 		{
+			AskLoginAgain();
 			return;
 		}
 		if (MainRoot.Password.Length < 4)
 		{
+			AskLoginAgain();
 			return;
 		}
 		string Table = "HVZ_ClientBaseTableInfoTStore";

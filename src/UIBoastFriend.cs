@@ -109,7 +109,7 @@ public class UIBoastFriend : MonoBehaviour
 			data.ListPos = FirstPosition;
 			data.FriendTable = this.ScoreTableScript.FriendUserTableList[Dx];
 			
-			if(data.FriendTable.bBoasted == false)
+			if(data.FriendTable.bBoasted == false && data.FriendTable.localUser == false)
 			{
 				this.TotalBoastFriendList.Add(data);
 				fInitY -= 56.0f;

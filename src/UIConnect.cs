@@ -855,7 +855,11 @@ public class UIConnect : MonoBehaviour {
 		}
 		
 		ClientDataScript.LastSelectedCharacter = ClientDataScript.SelectedCharacter;
-		PlayerScript.CreateCharacter();
+		// The tutorial makes its own hunter (UITutorial.SetTutorialPage).
+		if (MainRoot.MainSceneEventReason != MainRoot.SceneEventChangeReason.TutorialScene)
+		{
+			PlayerScript.CreateCharacter();
+		}
 		HouseMainScript.SetPatternType();
 		HouseMainScript.SetMainGameHouse();
 		
@@ -1284,6 +1288,12 @@ public class UIConnect : MonoBehaviour {
 			query1 += "HVZ_ClientBaseTableInfoTStore.OpenBoxCurrentExp=" + ClientDataScript.OpenBoxCurrentExp.ToString();
 			query1 += ", HVZ_ClientBaseTableInfoTStore.DayBoastBoxExp=" + ClientDataScript.DayBoastBoxExp.ToString();
 			query1 += ", HVZ_ClientRecordInfoTStore.OpenBoxTotalExp=" + ClientRecordDataScript.OpenBoxTotalExp.ToString();
+		}
+		else
+		{
+			// Past the day's MP limit the boast earns nothing, so there is nothing to save.
+			isCalculating = false;
+			return;
 		}
 		
 		query0 += query1;

@@ -64,7 +64,11 @@ public class UIStartLoading : MonoBehaviour
 	{
 		if(this.MainRootScript.bConditionPage == true)
 		{
-
+			// The login starts over from the prompt, as on a first start, and is an ordinary one.
+			MainRoot.NickName = string.Empty;
+			this.MainRootScript.bGuestLogin = false;
+			MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.ConnectDatabaseScene;
+			SetKakaoButton();
 		}
 		else
 		{
@@ -105,6 +109,7 @@ public class UIStartLoading : MonoBehaviour
     public void OnGuestLogin()
     {
         MainRootScript.bGuestLogin = true;
+        NickName.SetActive(false);
         MainRootScript.SetGuestGame();
     }
 
@@ -164,9 +169,9 @@ public class UIStartLoading : MonoBehaviour
 
 	public void SetStartLoadingPage()
 	{
-		// On logout the sprites cached on the first pass are reused, so this path needs an earlier
-		// full call; there the start scene is not released and no nickname prompt is made.
-		if(this.MainRootScript != null && this.MainRootScript.bLogout == true)
+		// On logout, or when a guest game ends, the sprites and the nickname prompt made on the first
+		// pass are reused, so this path needs an earlier full call; the start scene is not released again.
+		if(this.MainRootScript != null && (this.MainRootScript.bLogout == true || this.MainRootScript.bGuestLogin == true))
 		{
 			this.StartBackSprite.enabled = true;
 			this.StartBackBlackSprite.enabled = true;

@@ -122,9 +122,8 @@ public class BattleItemTests : IDisposable
 	[Fact]
 	public void ResultLevelsUpPassesAFriendAndSavesTheLevelAndTheWeeksScore()
 	{
-		// The player is on this week's ranking (score 1) below a friend with 2.
+		// The player has no score this week yet; a friend has 2.
 		int nWeek = (DateTime.Now - new DateTime(2013, 9, 26)).Days / 7;
-		Sql("UPDATE HVZ_UserTableInfoTStore SET TotalScore = 1, CurrentWeeks = @b WHERE UniqueName = @a", User.UniqueID, nWeek);
 		Sql("INSERT INTO HVZ_UserTableInfoTStore (UserID, UniqueName, LastSelectedWeapon, TotalScore, CurrentWeeks, BestScore, BestKillCount) VALUES (FLOOR(1000000 + RAND() * 1000000000), @a, 101, 2, @b, 2, 1)", strRival, nWeek);
 		Sql("UPDATE HVZ_ClientBaseTableInfoTStore SET PlayerCurrentExp = 99 WHERE UniqueName = @a", User.UniqueID);
 		Items("ItemQuantity0 = 1");

@@ -82,16 +82,11 @@ public class BattleTests
 		Assert.Null(Shown("MainTargetNameLabel"));
 	}
 
-	// Scene 1 on a first launch: the terms are accepted and the guest login pressed; frames run until
+	// A first launch: the terms are accepted and the login page's guest login pressed; frames run until
 	// the first wave plays. Friends fills the friends' scores the lobby would have loaded.
 	static void StartGuestGame(Action<UserScoreTableScript> Friends)
 	{
-		EngineLoop.Reset();
-		MainRoot.MainSceneEventReason = MainRoot.SceneEventChangeReason.None;
-		MainRoot.ConnectEventReason = MainRoot.ConnectDatabaseEventChangeReason.None;
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("battle").FullName;
-		EngineLoop.SceneLoader = Scenes.Build;
-		Application.LoadLevel(1);
+		GatewayFixture.Launch(Directory.CreateTempSubdirectory("battle").FullName);
 		StringWriter Output = new StringWriter();
 		GatewayFixture.Until(() => GatewayFixture.Shown("이용약관에 동의합니다."));
 		PlayerInput.Execute("click ConditionGUI OnConditionOk", Output);
@@ -99,6 +94,7 @@ public class BattleTests
 		{
 			Friends(GameObject.Find("UserInfomationData").GetComponent<UserScoreTableScript>());
 		}
+		GatewayFixture.Until(() => GatewayFixture.Shown("4~10 Please enter a username."));
 		PlayerInput.Execute("click StartLoadingGUI OnGuestLogin", Output);
 		MainRoot Root = GameObject.Find("MainRoot").GetComponent<MainRoot>();
 		GatewayFixture.Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);

@@ -194,6 +194,7 @@ public class FightTests
 			EngineLoop.Frame();
 		}
 		Assert.Equal(UITutorial.TutorialEvent.TutorialSuccess, Tutorial.enTutorialEvent);
+		Assert.Single(EngineLoop.AllObjects.Where(Object => Object.activeInHierarchy && Object.GetComponent<PlayerAnimation>() != null));
 		Assert.Equal(GameObject.Find("GameDataManager").GetComponent<GameDataManager>().TutorialManyMonsterKillCount, User.TutorialMonsterDeadCount);
 		Until(() => Saved("TutorialReward", "HVZ_ClientBaseTableInfoTStore") == 1);
 	}

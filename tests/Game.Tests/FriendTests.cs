@@ -85,12 +85,30 @@ public class FriendTests : IDisposable
 		// The result's rank change popup opens this list with its boast button (UIRankChange.OnRankChangeBoastClick).
 		GUIManager.OpenBoastFriendPopup();
 		Until(() => Shown("옛친구님에게 카카오톡으로"));
+		Assert.False(Shown(strName + "님에게 카카오톡으로"));
 		TapRow("옛친구님에게 카카오톡으로");
 		Assert.True(Shown("[64AAFF]옛친구[-]님에게\n카카오톡 메세지로 자랑하시겠습니까?\n(정신력점수 +5점)"));
 		Click("UIMessagePopup OnMessageYesClick");
 		Until(() => Saved("DayBoastBoxExp", "HVZ_ClientBaseTableInfoTStore") == 5);
 
 		Assert.Equal(5, Saved("OpenBoxCurrentExp", "HVZ_ClientBaseTableInfoTStore"));
+	}
+
+	[Fact]
+	public void BoastPastTheDaysLimitEarnsAndSavesNothing()
+	{
+		Lobby();
+		User.DayBoastBoxExp = User.TodayBoastMPPoint;
+		GUIManager.OpenBoastFriendPopup();
+		Until(() => Shown("옛친구님에게 카카오톡으로"));
+		TapRow("옛친구님에게 카카오톡으로");
+		Click("UIMessagePopup OnMessageYesClick");
+		Click("wait 1");
+
+		Assert.False(Shown("네트워크 오류가 발생하였습니다."));
+		Assert.False(GameObject.Find("ConnectGUI").GetComponent<UIConnect>().isCalculating);
+		Assert.Equal(0, User.OpenBoxCurrentExp);
+		Assert.Equal(0, Saved("OpenBoxCurrentExp", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]

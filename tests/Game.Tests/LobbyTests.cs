@@ -151,14 +151,28 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
-	public void LogoutGoesBackToTheTermsWithTheConditionReset()
+	public void LogoutGoesBackToTheTermsThenThePromptWhoseLoginIsSaved()
+	{
+		string strFirst = User.UniqueID;
+		string strSecond = NewName();
+		Logout();
+		Assert.Contains("<Condition>0</Condition>", File.ReadAllText(Path.Combine(strSettings, "hvzkakao_dataScript.xml")));
+		NewAccount(strSecond, "pass");
+		Until(() => Shown(strSecond));
+
+		// Back to the first account, whose own row alone is on its ranking and whose name the settings keep.
+		Logout();
+		NewAccount(strFirst, "pass");
+		Until(() => Shown(strFirst));
+		Assert.False(Shown(strSecond));
+		Assert.Contains("<UniqueName>" + strFirst + "</UniqueName>", File.ReadAllText(Path.Combine(strSettings, "hvzkakao_dataScript.xml")));
+	}
+
+	static void Logout()
 	{
 		Click("StartMenuGUI OnOptionClick");
 		Click("UIOption OnLogoutClick");
 		Click("UIMessagePopup OnMessageYesClick");
-		Until(() => Shown("이용약관에 동의합니다."));
-
-		Assert.Contains("<Condition>0</Condition>", File.ReadAllText(Path.Combine(strSettings, "hvzkakao_dataScript.xml")));
 	}
 
 	[Fact]

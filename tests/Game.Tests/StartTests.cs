@@ -135,6 +135,13 @@ public class StartTests : IDisposable
 			Click("ConditionGUI OnConditionOk");
 			Until(() => Shown("4~10 Please enter a username."));
 			EngineLoop.Frame();
+			// No ID at all asks again, as a taken one does.
+			Type("");
+			Type("mine1");
+			Until(() => Shown("사용중이거나 잘못된 아이디입니다."));
+			Assert.True(Shown("4~10 Please enter a username."));
+			Click("UIMessagePopup OnMessageOkClick");
+
 			Type(strTaken);
 			Assert.True(Shown("4~8 Please enter a Password."));
 			Type("mine1");
@@ -197,7 +204,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void GuestGameStartsWithoutAnAccount()
+	public void GuestGameStartsWithoutAnAccountAndAFallenGuestLogsInFromThePrompt()
 	{
 		Launch();
 		Until(() => Shown("이용약관에 동의합니다."));
@@ -205,9 +212,19 @@ public class StartTests : IDisposable
 		Click("StartLoadingGUI OnGuestLogin");
 		Until(() => MainRoot.MainSceneEventReason == MainRoot.SceneEventChangeReason.MainGameScene);
 
+		Assert.False(Shown("4~10 Please enter a username."));
 		Assert.False(GameObject.Find("MainPauseSprite").GetComponent<UISprite>().enabled);
 		Assert.Contains("<UniqueName />", File.ReadAllText(SettingsFile));
 		Assert.Equal(0u, GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>().UserID);
+
+		GameObject.Find("MainGameGUI").GetComponent<UIMainGame>().CurrentPlayerScript.UpdateHitDamage(9999);
+		Until(() => Shown("4~10 Please enter a username."));
+		string strName = NewName();
+		Type(strName);
+		Type("pass1");
+		Until(Lobby);
+		Assert.Equal(1L, Sql("SELECT COUNT(*) FROM HVZ_ClientBaseTableInfoTStore WHERE UniqueName = @a", strName));
+		Assert.Contains("<UniqueName>" + strName + "</UniqueName>", File.ReadAllText(SettingsFile));
 	}
 
 	[Fact]
