@@ -346,15 +346,35 @@ public class GameGUIManager : MonoBehaviour
 
 	/// <summary>
 	/// The attendance query of the first lobby: a new day counts one more day of the 7-day
-	/// attendance, and the connect page moves on to the attendance or last-week popup.
+	/// attendance; the connect time, the day and the gold or crystals that UIAttendance pays for
+	/// it are saved, and once that is answered the connect page moves on to the attendance or
+	/// last-week popup.
 	/// </summary>
 	public void SetStartConnectQuery(bool bAttendanceDay)
 	{
+		int nGold = 0;
+		int nCash = 0;
 		if (bAttendanceDay == true)
 		{
 			ClientDataScript.AttendanceCount = (ClientDataScript.AttendanceCount % 7) + 1;
+			int nDay = ClientDataScript.AttendanceCount;
+			if (nDay == 3 || nDay == 6 || nDay == 7)
+				nCash = ClientDataScript.EarnGoldbyAttendance(nDay);
+			else
+				nGold = ClientDataScript.EarnGoldbyAttendance(nDay);
 		}
-		GetScenePage<UIConnect>("ConnectGUI").isCalculating = false;
+
+		WWWForm post = new WWWForm();
+		post.AddField("@LeftConnectTime", MainRootScript.CurrentDateTime.ToString("yyyy-MM-dd HH:mm:ss"));
+		post.AddField("@AttendanceCount", ClientDataScript.AttendanceCount.ToString());
+		post.AddField("@TotalGold", (ClientDataScript.TotalGold + nGold).ToString());
+		post.AddField("@CollectGold", (ClientDataScript.CollectGold + nGold).ToString());
+		post.AddField("@TotalCash", (ClientDataScript.TotalCash + nCash).ToString());
+		post.AddField("@CollectCash", (ClientDataScript.CollectCash + nCash).ToString());
+		post.AddField("@UniqueName", ClientDataScript.UniqueID);
+		string query = "UPDATE HVZ_ClientBaseTableInfoTStore SET LeftConnectTime=@LeftConnectTime, AttendanceCount=@AttendanceCount,"
+			+ " TotalGold=@TotalGold, CollectGold=@CollectGold, TotalCash=@TotalCash, CollectCash=@CollectCash WHERE UniqueName=@UniqueName";
+		MainRootScript.GetComponent<SqlTableEditor>().UpdateQueryString(query, post);
 	}
 
 	/// <summary>

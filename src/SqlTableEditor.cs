@@ -1582,7 +1582,7 @@ public class SqlTableEditor : MonoBehaviour
 		StartCoroutine(RequestInsertQuery(post));
 	}
 
-	public void UpdateQueryString(string query)
+	public void UpdateQueryString(string query, WWWForm values = null)
 	{
 		if (WWWRequest != null)
 		{
@@ -1591,7 +1591,7 @@ public class SqlTableEditor : MonoBehaviour
 			WWWRequest = null;
 		}
 		
-		WWWForm post = new WWWForm();
+		WWWForm post = (values != null) ? values : new WWWForm();
 
 		this.strPrevQuery = query;
 		post.AddField("mswtype", "singlequery");

@@ -138,7 +138,7 @@ namespace GameServer
 					return CreateUser(statement, form["mswuniquedata"]);
 				case "getdatabasetableinfo.php":
 				case "selectupdatequerywrapper.php":
-					return Run(statement, null);
+					return Run(statement, null, form);
 				case "GoogleBilling2.php":
 				case "TStoreBilling.php":
 					// Never paid: the game takes an answer without "ok" as a failed purchase.
@@ -148,14 +148,15 @@ namespace GameServer
 			return "Not Found";
 		}
 
-		// Runs the posted statement(s) as they are; answers the first result set, or nothing when there is none.
-		private static string Run(string sql, string firstColumn)
+		// Runs the posted statement(s) as they are, with the form's @Name fields as their parameters; answers the first
+		// result set, or nothing when there is none.
+		private static string Run(string sql, string firstColumn, Dictionary<string, string> form = null)
 		{
 			using (MySqlConnection connection = new MySqlConnection(ConnectionString))
 			{
 				connection.Open();
 				using (MySqlCommand command = new MySqlCommand(sql, connection))
-				using (MySqlDataReader reader = command.ExecuteReader())
+				using (MySqlDataReader reader = Bind(command, form).ExecuteReader())
 				{
 					string result = string.Empty;
 					do
@@ -169,6 +170,18 @@ namespace GameServer
 					return result;
 				}
 			}
+		}
+
+		private static MySqlCommand Bind(MySqlCommand command, Dictionary<string, string> form)
+		{
+			foreach (KeyValuePair<string, string> field in form ?? new Dictionary<string, string>())
+			{
+				if (field.Key.StartsWith("@"))
+				{
+					command.Parameters.AddWithValue(field.Key, field.Value);
+				}
+			}
+			return command;
 		}
 
 		// MSWResultParser's format: header of ;-separated names, rows after <br>, no trailing <br>.

@@ -28,6 +28,8 @@ public class GuiTests : IDisposable
 
 	public void Dispose()
 	{
+		MainRoot.NickName = string.Empty;
+		MainRoot.Password = string.Empty;
 		Directory.Delete(strFolder, true);
 	}
 
@@ -72,32 +74,55 @@ public class GuiTests : IDisposable
 		Assert.Equal(MainRoot.SceneEventChangeReason.ConnectDatabaseScene, MainRoot.MainSceneEventReason);
 	}
 
+	/// <summary>A new account on the gateway: its first lobby stamps day 1 and pays its 1000 gold.</summary>
+	ClientUserDataScript NewUserPaidDayOne()
+	{
+		GatewayFixture.Require();
+		GatewayFixture.Launch(strFolder);
+		GatewayFixture.NewAccount(GatewayFixture.NewName(), "pass");
+		GatewayFixture.Until(() => Shown("AttendancePopupObject"));
+		ClientUserDataScript User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
+		GatewayFixture.Until(() => User.TotalGold == 1000);
+		return User;
+	}
+
 	[Fact]
 	public void FirstLobbyCountsTheAttendanceDay()
 	{
-		Lobby(true);
+		ClientUserDataScript User = NewUserPaidDayOne();
 
-		Assert.Null(Text("LoadingLabel"));
-		Assert.True(Shown("MainGoldLabel"));
-		Assert.Equal(1, GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>().AttendanceCount);
-		Assert.True(Shown("AttendancePopupObject"));
+		Assert.Equal(1, User.AttendanceCount);
+		Assert.Equal(1, GatewayFixture.Saved("AttendanceCount", "HVZ_ClientBaseTableInfoTStore"));
+		Assert.Equal(1000, GatewayFixture.Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
+
+		// The next start the same day ends its connect page with no attendance and the same gold.
+		GatewayFixture.Launch(strFolder);
+		GatewayFixture.Until(() => GameObject.Find("ConnectGUI")?.GetComponent<UIConnect>().CurrentFlag == UIConnect.ConnectFlag.Attendance && !Shown("LoadingBackObject"));
+		GatewayFixture.Click("wait 0.5");
+		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
+		Assert.False(Shown("AttendancePopupObject"));
+		Assert.Equal(1000, User.TotalGold);
+		Assert.Equal(1000, GatewayFixture.Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]
 	public void NewWeekShowsLastWeekThenTheAttendance()
 	{
-		Root.CurrentDateTime = new DateTime(2024, 1, 10);
-		GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>().strLeftConnectTime = "2024-01-03 12:00:00";
-		Lobby(true);
+		ClientUserDataScript User = NewUserPaidDayOne();
+		GatewayFixture.Sql("UPDATE HVZ_ClientBaseTableInfoTStore SET LeftConnectTime = DATE_FORMAT(NOW() - INTERVAL 8 DAY, '%Y-%m-%d %H:%i:%s') WHERE UniqueName = @a", User.UniqueID);
+		GatewayFixture.Launch(strFolder);
+		GatewayFixture.Until(() => Shown("LastWeekPopupObject"));
 
-		Assert.True(Shown("LastWeekPopupObject"));
 		Assert.False(Shown("AttendancePopupObject"));
 
-		GUI.OnDestroyLastWeekPopup();
-		EngineLoop.Run(0.5f);
+		GameObject.Find("BWDGUIManager").GetComponent<GameGUIManager>().OnDestroyLastWeekPopup();
+		GatewayFixture.Until(() => Shown("AttendancePopupObject"));
+		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
+		GatewayFixture.Until(() => User.TotalGold == 3000);
 
 		Assert.False(Shown("LastWeekPopupObject"));
-		Assert.True(Shown("AttendancePopupObject"));
+		Assert.Equal(2, GatewayFixture.Saved("AttendanceCount", "HVZ_ClientBaseTableInfoTStore"));
+		Assert.Equal(3000, GatewayFixture.Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]

@@ -100,12 +100,13 @@ public class ItemTests : IDisposable
 		Assert.Equal(1, Items.ShieldQuantity);
 	}
 
-	// The lobby once the day's attendance gold is held, with the attendance popup closed if it shows.
+	// The lobby once the day's attendance gold is held and the connect page is done, with the attendance popup
+	// closed if it shows.
 	void InLobby()
 	{
 		Until(() => GameObject.Find("ClientUserData") != null);
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
-		Until(() => User.TotalGold == 1000);
+		Until(() => User.TotalGold == 1000 && Shown("Lv.1") && GameObject.Find("LoadingBackObject") == null);
 		if (GameObject.Find("UIAttendance(Clone)") != null)
 		{
 			Click("UIAttendance OnPopupClose");

@@ -29,9 +29,9 @@ public class SocialTests : IDisposable
 		Require();
 		Launch(strSettings);
 		NewAccount(strName, "pass");
-		Until(() => Shown("Lv.1") && GameObject.Find("UIAttendance(Clone)") != null);
-		Click("UIAttendance OnPopupClose");
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
+		Until(() => Shown("Lv.1") && User.TotalGold == 1000);		// the attendance has paid what it saved
+		Click("UIAttendance OnPopupClose");
 	}
 
 	[Fact]
