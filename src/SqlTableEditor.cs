@@ -1599,7 +1599,7 @@ public class SqlTableEditor : MonoBehaviour
 		StartCoroutine(RequestInsertQuery(post));
 	}
 
-	public void UpdateQueryString(string query)
+	public void UpdateQueryString(string query, WWWForm values = null)
 	{
 		if (WWWRequest != null)
 		{
@@ -1608,7 +1608,7 @@ public class SqlTableEditor : MonoBehaviour
 			WWWRequest = null;
 		}
 		
-		WWWForm post = new WWWForm();
+		WWWForm post = (values != null) ? values : new WWWForm();
 
 		this.strPrevQuery = query;
 		post.AddField("mswtype", "singlequery");
