@@ -9,10 +9,13 @@ using UnityEngine;
 /// The stand-in for the touch screen and the display: one command a line.
 ///   click &lt;object&gt; &lt;function&gt;   what an NGUI button does: SendMessage(function) to the object
 ///   type &lt;object&gt; &lt;text&gt;        sets the UIInput on the object and submits it
+///                               (object#n: the n-th active object of that name, in screen's order)
+///   drag &lt;object&gt; &lt;dx&gt; &lt;dy&gt;     drags that scroll view as a finger would (dy &gt; 0 brings lower rows up)
 ///   key &lt;KeyCode&gt;               the next frame's key press
 ///   touch &lt;x&gt; &lt;y&gt; down|up      the next frame's touch
 ///   wait &lt;seconds&gt;             runs frames for that much game time
-///   screen                      prints every active label's text and sprite's name with its path
+///   screen                      prints every active label's text and sprite's name with its path,
+///                               each playing sound, and each monster or bomb in view with its touch point
 /// </summary>
 public static class PlayerInput
 {
@@ -47,8 +50,11 @@ public static class PlayerInput
 			case "touch":
 				Touch(Words);
 				break;
+			case "drag":
+				Drag(strTrim, Output);
+				break;
 			default:
-				Output.WriteLine("? unknown command: " + strCommand + " (click, type, key, touch, wait, screen)");
+				Output.WriteLine("? unknown command: " + strCommand + " (click, type, drag, key, touch, wait, screen)");
 				break;
 			}
 		}
@@ -137,7 +143,37 @@ public static class PlayerInput
 	}
 
 	/// <summary>
-	/// Every active label's text and every active sprite's name, with the object's path, one a line.
+	/// A finger on the scroll view, moved by (dx, dy) over frames of at most 20 units each, then lifted.
+	/// </summary>
+	static void Drag(string strLine, TextWriter Output)
+	{
+		string[] Words = strLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (Words.Length < 4)
+		{
+			Output.WriteLine("? drag <object> <dx> <dy>");
+			return;
+		}
+		GameObject Target = FindObject(Words[1]);
+		UIScrollView View = Target != null ? Target.GetComponent<UIScrollView>() : null;
+		if (View == null)
+		{
+			Output.WriteLine("? no scroll view " + Words[1]);
+			return;
+		}
+		Vector3 Move = new Vector3(float.Parse(Words[2], CultureInfo.InvariantCulture), float.Parse(Words[3], CultureInfo.InvariantCulture), 0.0f);
+		int nFrames = Math.Max(1, (int)Math.Ceiling(Move.magnitude / 20.0f));
+		View.Press(true);
+		for (int i = 0; i < nFrames; i++)
+		{
+			View.MoveRelative(Move * (1.0f / nFrames));
+			RunFrame(Output);
+		}
+		View.Press(false);
+	}
+
+	/// <summary>
+	/// Every active label's text and every active sprite's name, with the object's path, one a line;
+	/// then each playing sound {sound clip volume} and each monster or bomb in view {tag touch x y}.
 	/// </summary>
 	public static void Screen(TextWriter Output)
 	{
@@ -150,6 +186,7 @@ public static class PlayerInput
 	public static List<string> ScreenLines()
 	{
 		List<string> Lines = new List<string>();
+		Camera View = Camera.main;
 		foreach (GameObject Object in EngineLoop.AllObjects.ToList())
 		{
 			if (Object == null || !Object.activeInHierarchy)
@@ -165,6 +202,17 @@ public static class PlayerInput
 			if (Sprite != null && Sprite.enabled)
 			{
 				Lines.Add(PathOf(Object) + " [" + Sprite.spriteName + "]");
+			}
+			AudioSource Sound = Object.GetComponent<AudioSource>();
+			if (Sound != null && Sound.isPlaying)
+			{
+				Lines.Add(PathOf(Object) + " {sound " + (Sound.clip != null ? Sound.clip.name : "-") + " " + Sound.volume.ToString(CultureInfo.InvariantCulture) + "}");
+			}
+			BoxCollider Box = Object.GetComponent<BoxCollider>();
+			Vector3 Point = Box != null && Box.enabled && Object.tag.StartsWith("Mob") && View != null ? View.WorldToScreenPoint(Object.transform.position) : Vector3.zero;
+			if (Point.z > 0 && Point.x >= 0 && Point.x <= UnityEngine.Screen.width && Point.y >= 0 && Point.y <= UnityEngine.Screen.height)
+			{
+				Lines.Add(PathOf(Object) + " {" + Object.tag + " touch " + Math.Round(Point.x) + " " + Math.Round(Point.y) + "}");
 			}
 		}
 		return Lines;
@@ -184,11 +232,20 @@ public static class PlayerInput
 
 	/// <summary>
 	/// By name or by path (a path may leave out leading parents); a prefab's copy also answers to
-	/// the prefab's name (UINickName for UINickName(Clone)). Active objects first.
+	/// the prefab's name (UINickName for UINickName(Clone)). Active objects first; name#n is the
+	/// n-th active one.
 	/// </summary>
 	public static GameObject FindObject(string strName)
 	{
 		GameObject Inactive = null;
+		int nNth = 1;
+		int nHash = strName.LastIndexOf('#');
+		if (nHash > 0 && int.TryParse(strName.Substring(nHash + 1), out int nNumber))
+		{
+			nNth = nNumber;
+			strName = strName.Substring(0, nHash);
+		}
+		int nFound = 0;
 		foreach (GameObject Object in EngineLoop.AllObjects.ToList())
 		{
 			if (Object == null)
@@ -205,7 +262,7 @@ public static class PlayerInput
 			{
 				continue;
 			}
-			if (Object.activeInHierarchy)
+			if (Object.activeInHierarchy && ++nFound == nNth)
 			{
 				return Object;
 			}
@@ -214,6 +271,6 @@ public static class PlayerInput
 				Inactive = Object;
 			}
 		}
-		return Inactive;
+		return nNth == 1 ? Inactive : null;
 	}
 }

@@ -148,6 +148,15 @@ namespace UnityEngine
 			return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0.0f));
 		}
 
+		// The screen point (in pixels, from the bottom left) whose ray passes through that world point; z is its depth.
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float aspect = (float)Screen.width / Screen.height;
+			Vector3 local = Quaternion.Rotate(Quaternion.Inverse(transform.rotation), position - transform.position);
+			return new Vector3((local.x / local.z / (tan * aspect) + 1.0f) * 0.5f * Screen.width, (local.y / local.z / tan + 1.0f) * 0.5f * Screen.height, local.z);
+		}
+
 		public Ray ViewportPointToRay(Vector3 position)
 		{
 			float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
