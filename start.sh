@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The start: brings up MariaDB and the gateway stand-in, then runs the game's player with the given settings folder.
-# Usage: ./start.sh [settings-folder]   (input lines on standard input: click, type, key, touch, wait, screen)
+# Usage: ./start.sh [settings-folder]   (input lines on standard input: click, type, drag, key, touch, wait, screen)
 set -euo pipefail
 cd "$(dirname "$0")"
 unset http_proxy HTTP_PROXY
