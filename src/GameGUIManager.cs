@@ -235,6 +235,10 @@ public class GameGUIManager : MonoBehaviour
 	{
 		if (MainRoot.MainSceneEventReason == MainRoot.SceneEventChangeReason.TutorialScene)
 		{
+			// The loading made the chosen hero, which the battle screen follows until then; the tutorial
+			// makes its own hunter (SetTutorialPage), who plays alone.
+			GetScenePage<UIMainGame>("MainGameGUI").CurrentPlayerScript.enabled = false;
+			GameObject.Find("Player").GetComponent<PlayerManager>().DestoryCharacter();
 			UITutorial TutorialScript = GetScenePage<UITutorial>("TutorialGUI");
 			OpenScenePage(TutorialScript, UITutorialPrefab, () => TutorialScript.SetTutorialPage(true), TutorialScript.Release, false);
 		}

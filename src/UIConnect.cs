@@ -855,11 +855,7 @@ public class UIConnect : MonoBehaviour {
 		}
 		
 		ClientDataScript.LastSelectedCharacter = ClientDataScript.SelectedCharacter;
-		// The tutorial makes its own hunter (UITutorial.SetTutorialPage).
-		if (MainRoot.MainSceneEventReason != MainRoot.SceneEventChangeReason.TutorialScene)
-		{
-			PlayerScript.CreateCharacter();
-		}
+		PlayerScript.CreateCharacter();
 		HouseMainScript.SetPatternType();
 		HouseMainScript.SetMainGameHouse();
 		

@@ -113,6 +113,11 @@ public partial class UIMainGame : MonoBehaviour
 		if ( MainTargetObject == null )
 		{
 			MainTargetObject = GameObject.Find("MainTargetObject");
+			// The tutorial hides the top right panel, the target with it.
+			if ( MainTargetObject == null )
+			{
+				return;
+			}
 			MainTargetSprite = GetSpriteObjectComponent("MainTargetSprite");
 			MainTargetHeroSprite = GetSpriteObjectComponent("MainTargetHeroSprite");
 			MainTargetNameLabel = GetLabelObjectComponent("MainTargetNameLabel");
