@@ -1245,6 +1245,12 @@ public class UIConnect : MonoBehaviour {
 			
 			query1 += ", HVZ_ClientRecordInfoTStore.OpenBoxTotalExp=" + ClientRecordDataScript.OpenBoxTotalExp.ToString();
 		}
+		else
+		{
+			// Past the day's MP limit the heart earns nothing, so there is nothing to save.
+			isCalculating = false;
+			return;
+		}
 		
 		query0 += query1;
 		query0 += " WHERE HVZ_ClientBaseTableInfoTStore.UniqueName='" + ClientDataScript.UniqueID.ToString() + "'";

@@ -88,15 +88,20 @@ public class SocialTests : IDisposable
 		Until(() => Shown("좀비 50마리를 잡아라"));
 	}
 
-	[Fact]
-	public void RankingListsTheWeekShowsAProfileAndSendsAHeart()
+	/// <summary>The rival on this week's ranking, and the lobby; returns the rival's row.</summary>
+	GameObject RankedRival()
 	{
 		int nWeek = (DateTime.Now - new DateTime(2013, 9, 26)).Days / 7;
 		Sql("INSERT INTO HVZ_UserTableInfoTStore (UserID, UniqueName, LastSelectedWeapon, TotalScore, CurrentWeeks, BestScore, BestKillCount) VALUES (FLOOR(1000000 + RAND() * 1000000000), @a, 101, 987654, @b, 987654, 77)", strRival, nWeek);
 		Lobby();
 		Until(() => Shown(strRival) && Shown("987,654"));
+		return EngineLoop.AllObjects.First(Object => Object.name == "UserNameLabel" && Object.GetComponent<UILabel>().text == strRival).transform.parent.gameObject;
+	}
 
-		GameObject Row = EngineLoop.AllObjects.First(Object => Object.name == "UserNameLabel" && Object.GetComponent<UILabel>().text == strRival).transform.parent.gameObject;
+	[Fact]
+	public void RankingListsTheWeekShowsAProfileAndSendsAHeart()
+	{
+		GameObject Row = RankedRival();
 		Row.SendMessage("OnUserRankClick", SendMessageOptions.RequireReceiver);
 		EngineLoop.Run(0.5f);
 		Assert.True(Shown("77"));
@@ -109,6 +114,23 @@ public class SocialTests : IDisposable
 		Until(() => Shown(strRival + "님에게 영웅의 심장을 보냈습니다."));
 		Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM HVZ_InviteFriendTableInfoTStore WHERE UniqueName = @a AND SendUniqueName = @b AND Invited = 1", strRival, strName)));
 		Assert.Equal(3, Saved("DaySendHeartBoxExp", "HVZ_ClientBaseTableInfoTStore"));
+	}
+
+	[Fact]
+	public void HeartPastTheDaysLimitIsSentAndSavesNoMindPoints()
+	{
+		GameObject Row = RankedRival();
+		User.DaySendHeartBoxExp = User.TodaySendHeartMPPoint;
+		Row.SendMessage("OnHeartStateClick", SendMessageOptions.RequireReceiver);
+		EngineLoop.Run(0.5f);
+		Click("UIMessagePopup OnMessageYesClick");
+		Until(() => Shown(strRival + "님에게 영웅의 심장을 보냈습니다."));
+		Click("wait 1");
+
+		Assert.False(Shown("네트워크 오류가 발생하였습니다."));
+		Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM HVZ_InviteFriendTableInfoTStore WHERE UniqueName = @a AND SendUniqueName = @b AND Invited = 1", strRival, strName)));
+		Assert.Equal(0, User.OpenBoxCurrentExp);
+		Assert.Equal(0, Saved("OpenBoxCurrentExp", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]
