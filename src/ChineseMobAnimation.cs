@@ -1055,8 +1055,8 @@ public class ChineseMobAnimation : MonoBehaviour
         MonsterCollider.enabled = false; // 중복으로 가해지는 Damage 방지
 
         // The poison object is spawned at the monster's feet with the monster's rotation.
-        Instantiate(PoisonPrefab, transform.position, transform.rotation);
-        PoisonDamage poisonScript = PoisonPrefab.GetComponent<PoisonDamage>();
+        GameObject PoisonObject = (GameObject)Instantiate(PoisonPrefab, transform.position, transform.rotation);
+        PoisonDamage poisonScript = PoisonObject.GetComponent<PoisonDamage>();
         poisonScript.SetPoisonDamageValue(MonsterHitDamage, DebuffDelaySec);
     }
 
