@@ -241,13 +241,13 @@ public class GoldMobAnimation : MonoBehaviour
 
             MoveColPlay();
 
-            if (bIdle)
+            if (bIdle && !bStop)
             {
                 PrevAniClip = IdleClip;
                 AnimationComponent.Play(IdleClip.name);
 
-                   // The wait runs only while the scene is the main game and the monster is not
-                   // playing a hit clip, so pauses and hits lengthen it.
+                   // The wait runs only while the scene is the main game, no timed stop is active and
+                   // the monster is not playing a hit clip, so pauses, stops and hits lengthen it.
                    MonsterWaitDealySec -= Time.smoothDeltaTime;
 
                 if(MonsterWaitDealySec <= 0)
