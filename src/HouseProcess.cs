@@ -111,7 +111,7 @@ public class HouseProcess : MonoBehaviour {
 	}
 	
 	void Update () {
-		MyTransform.localPosition = new Vector3(MyTransform.localPosition.x, 200.0f, MyTransform.localPosition.y);
+		MyTransform.localPosition = new Vector3(MyTransform.localPosition.x, 200.0f, MyTransform.localPosition.z);
 
 		if (MainRoot.MainSceneEventReason != MainRoot.SceneEventChangeReason.MainGameScene &&
 			MainRoot.MainSceneEventReason != MainRoot.SceneEventChangeReason.TutorialScene) {
