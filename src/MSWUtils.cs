@@ -16,7 +16,7 @@ static class MSWUtils
 	{
 		MSWRecordSet data = new MSWRecordSet();
 		string FileContent = string.Empty;
-		FileStream fs = new FileStream(Filename, FileMode.Open);
+		FileStream fs = new FileStream(Filename, FileMode.Open, FileAccess.Read);
 		StreamReader sr = new StreamReader(fs);
 		while(!sr.EndOfStream)
 		{
