@@ -449,6 +449,22 @@ public class MobAnimation : MonoBehaviour
                             }
 
                         }
+                        else
+                        {
+                            fStopTimer -= Time.smoothDeltaTime;
+
+                            if (fStopTimer <= 0f)
+                            {
+                                if (TimeSleepPrefab != null)
+                                {
+                                    Destroy(TimeSleepPrefab);
+                                    TimeSleepPrefab = null;
+                                }
+                                fStopTimer = 0f;
+                                bStop = false;
+                                ResumeAnimation();
+                            }
+                        }
 
                     }
                     else
@@ -1433,8 +1449,8 @@ public class MobAnimation : MonoBehaviour
     {
         bAttack = true;
         MonsterCollider.enabled = false;
-        Instantiate(PoisonPrefab, transform.position, transform.rotation);
-        PoisonDamage Damage = PoisonPrefab.GetComponent<PoisonDamage>();
+        GameObject poisonObject = (GameObject)Instantiate(PoisonPrefab, transform.position, transform.rotation);
+        PoisonDamage Damage = poisonObject.GetComponent<PoisonDamage>();
         Damage.SetPoisonDamageValue(MonsterHitDamage, DebuffDelaySec);
     }
 
