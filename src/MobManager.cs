@@ -116,8 +116,8 @@ public class MobManager : MonoBehaviour {
 	/// </summary>
 	private void SetMonsterPrefab() {
 		Debug.Log("SetMonsterPrefab");
-		// Release touches Unity objects from this worker thread.
-		Release();
+		// Release touches Unity objects, so it runs on the main thread.
+		UnityThreadHelper.Dispatcher.Dispatch(() => { Release(); }).Wait();
 
 		int nLength = GameDataManagerScript.PatternDesign.Length;
 		for ( int i = 0 ; i < nLength ; i++ ) {
@@ -315,7 +315,7 @@ public class MobManager : MonoBehaviour {
 	/// or materials, and the tutorial spawns below load straight from Resources instead.
 	/// </summary>
 	private void SetTutorialMonsterPrefab() {
-		Release();
+		UnityThreadHelper.Dispatcher.Dispatch(() => { Release(); }).Wait();
 		
 		int nLength = GameDataManagerScript.TutorialPatternDesign.PatternMonster.Length;
 		for ( int j = 0 ; j < nLength ; j++ ) {
