@@ -167,10 +167,10 @@ class MSWRequestBody
     public string ToPost()
     {
         StringBuilder SB = new StringBuilder();
-        SB.Append("mswtype=" + mswtype);
-        SB.Append("&mswdatabase=" + mswdatabase);
-        SB.Append("&mswstatement=" + mswstatement);
-        SB.Append("&mswdata=" + mswdata);
+        SB.Append("mswtype=" + Uri.EscapeDataString(mswtype));
+        SB.Append("&mswdatabase=" + Uri.EscapeDataString(mswdatabase));
+        SB.Append("&mswstatement=" + Uri.EscapeDataString(mswstatement));
+        SB.Append("&mswdata=" + Uri.EscapeDataString(mswdata));
         return SB.ToString();
     }
 }

@@ -108,7 +108,7 @@ namespace GameServer
 			return Encoding.ASCII.GetString(head.ToArray());
 		}
 
-		// application/x-www-form-urlencoded, as WWWForm posts it; MySQLWrapper posts its fields unescaped, which decodes the same.
+		// application/x-www-form-urlencoded, as WWWForm and MySQLWrapper post it.
 		private static Dictionary<string, string> ReadForm(string body)
 		{
 			Dictionary<string, string> form = new Dictionary<string, string>();
