@@ -554,9 +554,8 @@ public class PlayerManager : MonoBehaviour
 		{
 			PlayerAnimation playerAnimation = InstancePlayer.GetComponent<PlayerAnimation>();
 			playerAnimation.SetRelay();
-			// A heal restores the HP to the full table value for SelectedCharacter. This ignores
-			// LeadSelectedCharacter, which CreateCharacter may have used instead.
-			playerAnimation.CurrentCharacterHP = CharacterState.GetHealthValue(ClientDataScript.SelectedCharacter);
+			// A heal restores the HP to the default HP that was set when the hero was spawned.
+			playerAnimation.CurrentCharacterHP = playerAnimation.DefaultCharacterHP;
 		}
 	}
 
