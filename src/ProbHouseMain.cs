@@ -989,18 +989,13 @@ public class ProbHouseMain : MonoBehaviour
 	
 	public void SetHouseShowTime()
 	{
-		// Guarded by bRushHouse, so repeated calls do not clear the queue again. Moving the houses
-		// also drops any entries still pending.
-		if(bRushHouse)
-		{
-			return;
-		}
-		else
+		// Only the first call clears the pending entries; every call moves the houses, including
+		// ones just rebuilt at the normal anchors.
+		if(!bRushHouse)
 		{
 			bRushHouse = true;
+			OpenHouseDataList.Clear();
 		}
-		
-		OpenHouseDataList.Clear();
 		
 		for(int i = 0; i < 6; i ++)
 		{
