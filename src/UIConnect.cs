@@ -381,6 +381,7 @@ public class UIConnect : MonoBehaviour {
 								GUIManagerScript.OpenMessagePopup(UIMessagePopup.PopupType.DEFAULT_MESSAGE, 
 																  UIMessagePopup.PopupStyle.POPUP_OK,
 																  "이미 Hunter를 보유중이므로\n20000 골드가 지급되었습니다.");
+								UpdateConnectPage(ConnectFlag.GetRefreshFriendMessage);
 							}
 							else
 							{
@@ -1142,6 +1143,8 @@ public class UIConnect : MonoBehaviour {
 				int nCollectGold = ClientDataScript.CollectGold;
 				nTotalGold += 20000;
 				nCollectGold +=20000;
+				ClientDataScript.TotalGold = nTotalGold;
+				ClientDataScript.CollectGold = nCollectGold;
 
 				query1 += ", HVZ_ClientBaseTableInfoTStore.TotalGold=" + nTotalGold.ToString();
 				query1 += ", HVZ_ClientBaseTableInfoTStore.CollectGold=" + nCollectGold.ToString();
@@ -1263,11 +1266,12 @@ public class UIConnect : MonoBehaviour {
 	{
 		string query0 = "UPDATE HVZ_ClientBaseTableInfoTStore, HVZ_ClientRecordInfoTStore";
 		string query1 = " SET ";
+		// The friend is boasted to whether or not the boast still earns MP today.
+		UserInfomationTable	TargetscoreTable = ScoreTableScript.DicUserInfomationTableList[GUIManagerScript.ReceiveUniqueName];
+		TargetscoreTable.bBoasted = true;
 		
 		if (ClientDataScript.DayBoastBoxExp < ClientDataScript.TodayBoastMPPoint)
 		{
-			UserInfomationTable	TargetscoreTable = ScoreTableScript.DicUserInfomationTableList[GUIManagerScript.ReceiveUniqueName];
-			TargetscoreTable.bBoasted = true;
 			int nTemp = 5;
 			ClientDataScript.OpenBoxCurrentExp += nTemp;
 			ClientDataScript.DayBoastBoxExp += nTemp;
