@@ -637,6 +637,28 @@ public class UIItemSelect : MonoBehaviour
                     SelectInfoLabel.text = "모든 좀비를 처치하고 강시단계로 돌입합니다.";
                 }
                 break;
+            case SelectItemList.LeadGameItem:
+                {
+                    if (SelectedItemSprite.enabled == true)
+                    {
+                        SelectedItemObject.transform.position = ItemInfoSprite[(int)SelectItemList.LeadGameItem].transform.position;
+                        SelectedItemObject.transform.localScale = new Vector3(1.2f, 1.2f, 1.0f);
+
+                        TweenScale result = TweenScale.Begin(SelectedItemObject, 0.15f, new Vector3(1.0f, 1.0f, 1.0f));
+                    }
+                    else
+                    {
+                        SelectedItemObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+
+                        SelectedItemObject.transform.position = ItemInfoSprite[(int)SelectItemList.LeadGameItem].transform.position;
+                        SelectedItemSprite.enabled = true;
+                    }
+
+                    SelectInfoNameLabel.text = "리드 게임";
+
+                    SelectPriceLabel.text = itemDataScript.LeadGamePrice.ToString();
+                }
+                break;
             case SelectItemList.StaminaItem:
                 {
                     if (SelectedItemSprite.enabled == true)
