@@ -108,6 +108,7 @@ public partial class UIMainGame : MonoBehaviour
 	bool bHealthDecrease = false;
 	float fHealthDecreaseSec = 0.0f;
 	float fHealthValuePerSec = 0.0f;
+	float fHealthDecreaseRemain = 0.0f;
 	bool bSlowKey = false;
 	float fSlowKeySec = 0.0f;
 	float fSlowKeyDecreaseRate = 0.0f;
@@ -536,9 +537,11 @@ public partial class UIMainGame : MonoBehaviour
 			}
 			else
 			{
-				// The cast drops the fraction on each frame. For example, 30 HP per second at 60
-				// fps gives 0.5 per frame, which becomes 0.
-				float DecreaseValue = fHealthValuePerSec*Time.smoothDeltaTime;
+				// The fraction dropped by the cast is carried to the next frame. For example, 30 HP
+				// per second at 60 fps gives 0.5 per frame, which removes 1 HP every second frame.
+				fHealthDecreaseRemain += fHealthValuePerSec*Time.smoothDeltaTime;
+				float DecreaseValue = fHealthDecreaseRemain;
+				fHealthDecreaseRemain -= (int)DecreaseValue;
 				CurrentPlayerScript.CurrentCharacterHP -= (int)DecreaseValue;
 			}
 		}
@@ -914,6 +917,7 @@ public partial class UIMainGame : MonoBehaviour
 		bHealthDecrease = false;
 		fHealthDecreaseSec = 0.0f;
 		fHealthValuePerSec = 0.0f;
+		fHealthDecreaseRemain = 0.0f;
 		
 		TweenColor tc = TweenColor.Begin(MainHPBGSprite.transform.gameObject, 0.15f, Color.white);
 		tc.method = UITweener.Method.EaseInOut;
@@ -1308,12 +1312,13 @@ public partial class UIMainGame : MonoBehaviour
 		BossHPObject.SetActive(false);
 
 		int nListCount = ScoreTableScript.FriendUserTableList.Count;
+		TargetRankObjectList.Clear();
 		for ( int i = 0; i < nListCount; i++ )
 		{
 			TargetObjectData newTargetObjectData;
 			newTargetObjectData = new TargetObjectData();
-			// Copies the friend list in reverse, so index 0 holds the last entry. Each call adds
-			// to TargetRankObjectList without clearing it.
+			// Copies the friend list in reverse, so index 0 holds the last entry. The list is
+			// cleared first, so each call rebuilds TargetRankObjectList.
 			newTargetObjectData.UserTable = ScoreTableScript.FriendUserTableList[nListCount-1-i];
 			newTargetObjectData.RankOrder = ScoreTableScript.FriendUserTableList[nListCount-1-i].CurrentFriendRankOrder;
 			TargetRankObjectList.Add(newTargetObjectData);
