@@ -64,9 +64,10 @@ public class UIRankChange : MonoBehaviour
 	void Update() 
 	{
 		// Waits until the profile texture has arrived, then shows it once; enabling the sprite
-		// stops this check from running again. Indexing the table directly assumes this user's
-		// entry exists, so SetRankChangePage must only run for users already in the table.
+		// stops this check from running again. While this user's entry is absent from the table
+		// the check is skipped.
 		if( MyImageSprite != null && MyImageSprite.enabled == false && 
+		    ScoreTableScript.DicUserInfomationTableList.ContainsKey(ClientDataScript.UniqueID) &&
 		    ScoreTableScript.DicUserInfomationTableList[ClientDataScript.UniqueID].profileTexture != null )
 		{
 			MyImageSprite.mainTexture =  ScoreTableScript.DicUserInfomationTableList[ClientDataScript.UniqueID].profileTexture;
@@ -74,8 +75,9 @@ public class UIRankChange : MonoBehaviour
 		}		
 
 		// Same deferred texture hookup for the overtaken friend, keyed by the name UIResult
-		// recorded; it also assumes that entry is present in the table.
+		// recorded; it is skipped while that entry is absent from the table.
 		if( DiffImageSprite != null && DiffImageSprite.enabled == false && 
+		    ScoreTableScript.DicUserInfomationTableList.ContainsKey(UIResultScript.DiffUserUniqueName) &&
 		    ScoreTableScript.DicUserInfomationTableList[UIResultScript.DiffUserUniqueName].profileTexture != null )
 		{
 			DiffImageSprite.mainTexture =  ScoreTableScript.DicUserInfomationTableList[UIResultScript.DiffUserUniqueName].profileTexture;
