@@ -143,6 +143,7 @@ public class UIStartScene : MonoBehaviour {
 	{
 		LoadingGUISoundScript.PlayVSSound();
 		
+		SceneVStextBackSprite.enabled = true;
 		TweenAlpha VsTween = TweenAlpha.Begin(SceneVStextBackSprite.gameObject, 0.15f, 1);
 		VsTween.eventReceiver = gameObject;
 		VsTween.callWhenFinished = "OnFinishVsAlpha";
