@@ -123,8 +123,8 @@ public class UserScoreTableScript : MonoBehaviour
 	public List<UserInfomationTable> InviteFriendUserTableList		= new List<UserInfomationTable>();
 	public List<UserInfomationTable> UserLastWeekTableList     	= new List<UserInfomationTable>();
 	/// <summary>
-	/// Keyed by user_id, which makes each id appear only once. All users with an empty user_id
-	/// share the key "".
+	/// Keyed by user_id, or by hashed_talk_user_id when user_id is empty, which makes each id
+	/// appear only once.
 	/// </summary>
 	public Dictionary<string,UserInfomationTable>	DicUserInfomationTableList = new Dictionary<string,UserInfomationTable>();
 	
@@ -224,7 +224,7 @@ public class UserScoreTableScript : MonoBehaviour
 			else
 			{
 				// Rows with LastWeeks == 0 keep WeekHighScore, so they never get zeroed here.
-				if( pair.Value.LastWeeks != 0 )
+				if( pair.Value.LastWeeks != 0 && pair.Value.CurrentWeeks != Weeks )
 				{
 					pair.Value.WeekHighScore = 0;
 				}
@@ -381,8 +381,9 @@ public class UserScoreTableScript : MonoBehaviour
 			string	profile_image_url	= recordset.Fields["profile_image_url"].ToString();
 			string	hashed_talk_user_id	= recordset.Fields["hashed_talk_user_id"].ToString();
 			string	message_blocked		= recordset.Fields["message_blocked"].ToString();
+			string	dicKey				= user_id != string.Empty ? user_id : hashed_talk_user_id;
 
-			if( DicUserInfomationTableList.ContainsKey(user_id) == false )
+			if( DicUserInfomationTableList.ContainsKey(dicKey) == false )
 			{
 				UserInfomationTable	User = new UserInfomationTable();
 				User.user_id = user_id;
@@ -405,9 +406,9 @@ public class UserScoreTableScript : MonoBehaviour
 				else
 					User.message_blocked = true;
 
-				// A second row with an empty user_id is skipped by the ContainsKey check above, so
-				// only the first uninstalled friend is kept.
-				DicUserInfomationTableList.Add( user_id, User );		
+				// A row with an empty user_id is keyed by hashed_talk_user_id, so every uninstalled
+				// friend is kept.
+				DicUserInfomationTableList.Add( dicKey, User );		
 			}
 		}
 		
