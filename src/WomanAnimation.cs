@@ -26,6 +26,7 @@ public class WomanAnimation : MonoBehaviour
 	private bool bMove = true;
 	private bool bDie;
 	private bool bStop;
+	private bool bPaused;
 	private float fStopTimer;
 	private GameObject ShadowPrefabObject;
 	
@@ -199,7 +200,7 @@ public class WomanAnimation : MonoBehaviour
 		}
 		
 		// Once the attack clip has finished playing, the monster removes itself.
-		if(bDie == false && bMove == false)
+		if(bDie == false && bMove == false && bPaused == false)
 		{
 			if(AnimationComponent.IsPlaying(AttackClip[nEventType].name) == false)
 			{
@@ -322,6 +323,7 @@ public class WomanAnimation : MonoBehaviour
 		if (AnimationComponent != null)
 		{
 			fPrevAniTime = AnimationComponent[PrevAniClip.name].time;
+			bPaused = true;
 			AnimationComponent.Stop();
 		}
 	}
@@ -334,6 +336,7 @@ public class WomanAnimation : MonoBehaviour
 			{
 				AnimationComponent.Play (PrevAniClip.name);
 				AnimationComponent[PrevAniClip.name].time = fPrevAniTime;
+				bPaused = false;
 			}
 		}
 	}
