@@ -30,7 +30,7 @@ public class FriendTests : IDisposable
 		Launch(Directory.CreateTempSubdirectory("friend").FullName);
 		Until(() => Shown("이용약관에 동의합니다."));
 		UserScoreTableScript ScoreTable = GameObject.Find("UserInfomationData").GetComponent<UserScoreTableScript>();
-		ScoreTable.SetUserFriend("#begin_result#user_id;nickname;profile_image_url;hashed_talk_user_id;message_blocked<br>;새친구;;h1;false<br>" + strFriendID + ";옛친구;;h2;false#end_result#");
+		ScoreTable.SetUserFriend("#begin_result#user_id;nickname;profile_image_url;hashed_talk_user_id;message_blocked<br>;새친구;;h1;false<br>;둘째친구;;h3;false<br>" + strFriendID + ";옛친구;;h2;false#end_result#");
 		NewAccount(strName, "pass");
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
 		Until(() => User.TotalGold == 1000);
@@ -52,6 +52,8 @@ public class FriendTests : IDisposable
 		Lobby();
 		Click("StartMenuGUI OnAddFriendClick");
 		Until(() => Shown("새친구"));
+		// Every friend who has not installed the game is listed, though none has a user_id.
+		Assert.True(Shown("둘째친구"));
 		Assert.DoesNotContain(GameObject.Find("InviteFriendObject").GetComponentsInChildren<UILabel>(), Label => Label.text == "옛친구");
 		TapRow("새친구");
 		Assert.True(Shown("[64AAFF]새친구[-]님에게 카카오톡으로\n초대메세지를 보내시겠습니까?\n(정신력점수 +20점)"));
@@ -62,6 +64,25 @@ public class FriendTests : IDisposable
 		Assert.Equal(1, Saved("DayInviteCount", "HVZ_ClientBaseTableInfoTStore"));
 		Assert.Equal(20, Saved("DayInvitedBoxExp", "HVZ_ClientBaseTableInfoTStore"));
 		Assert.True(Shown("1"));
+	}
+
+	[Fact]
+	public void ThirtiethInviteWithTheHunterHeldPaysTwentyThousandGold()
+	{
+		Lobby();
+		User.InviteCount = 29;
+		GameObject.Find("HeroDataSettings").GetComponent<CharacterStateScript>().CharacterState[(int)CharacterStateScript.WeaponCharacterType.TYPE_COWBOY].CharacterPurchase = 1;
+		Click("StartMenuGUI OnAddFriendClick");
+		Until(() => Shown("새친구"));
+		TapRow("새친구");
+		Click("UIMessagePopup OnMessageYesClick");
+		Until(() => Shown("이미 Hunter를 보유중이므로\n20000 골드가 지급되었습니다."));
+		Click("UIMessagePopup OnMessageOkClick");
+		Click("wait 1");
+
+		Assert.False(Shown("이미 Hunter를 보유중이므로\n20000 골드가 지급되었습니다."));
+		Assert.Equal(21000, User.TotalGold);
+		Assert.Equal(21000, Saved("TotalGold", "HVZ_ClientBaseTableInfoTStore"));
 	}
 
 	[Fact]

@@ -92,7 +92,8 @@ public class SocialTests : IDisposable
 	GameObject RankedRival()
 	{
 		int nWeek = (DateTime.Now - new DateTime(2013, 9, 26)).Days / 7;
-		Sql("INSERT INTO HVZ_UserTableInfoTStore (UserID, UniqueName, LastSelectedWeapon, TotalScore, CurrentWeeks, BestScore, BestKillCount) VALUES (FLOOR(1000000 + RAND() * 1000000000), @a, 101, 987654, @b, 987654, 77)", strRival, nWeek);
+		// The rival scored this week but last played weeks before the last one.
+		Sql("INSERT INTO HVZ_UserTableInfoTStore (UserID, UniqueName, LastSelectedWeapon, TotalScore, CurrentWeeks, LastWeeks, BestScore, BestKillCount) VALUES (FLOOR(1000000 + RAND() * 1000000000), @a, 101, 987654, @b, @b - 3, 987654, 77)", strRival, nWeek);
 		Lobby();
 		Until(() => Shown(strRival) && Shown("987,654"));
 		return EngineLoop.AllObjects.First(Object => Object.name == "UserNameLabel" && Object.GetComponent<UILabel>().text == strRival).transform.parent.gameObject;
