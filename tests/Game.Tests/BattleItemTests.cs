@@ -57,6 +57,10 @@ public class BattleItemTests : IDisposable
 		StartGame();
 		int nHP = Hero().CurrentCharacterHP;
 		Hero().UpdateHitDamage(20);
+		// A mummy's poison takes 1 HP a second for 3 seconds, though a frame's share is less than 1.
+		Hero().UpdateHealthDecrease(3.0f, 1.0f);
+		EngineLoop.Run(3.5f);
+		Assert.InRange(Hero().CurrentCharacterHP, nHP - 23, nHP - 22);
 		Assert.True(GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().enabled);
 
 		Click("MainGameGUI OnItemSlot1Click");
@@ -69,7 +73,9 @@ public class BattleItemTests : IDisposable
 	[Fact]
 	public void LeadGameLetsAnotherHeroGoOnAfterADeath()
 	{
-		Items("ItemQuantity1 = 1");
+		// The hero who falls has more health than the one who comes on.
+		Sql("UPDATE HVZ_ClientCharacTableInfoTStore SET HunterHealthLevel = 3 WHERE UniqueName = @a", User.UniqueID);
+		Items("ItemQuantity1 = 1, ItemQuantity4 = 1");
 		StartGame();
 		Hero().UpdateHitDamage(9999);
 		// The page is set (its hero list hidden) from the frame after it opens.
@@ -83,6 +89,10 @@ public class BattleItemTests : IDisposable
 		Assert.Equal(1, User.LeadSelectedCharacter);
 		Assert.True(Hero().CurrentCharacterHP > 0);
 		Until(() => Root.MainGameEventReason == MainRoot.MainGameEventChangeReason.StartGame);
+		// A heal fills the hero who came on, not the one who fell.
+		Hero().UpdateHitDamage(20);
+		Click("MainGameGUI OnItemSlot1Click");
+		Assert.Equal(Hero().DefaultCharacterHP, Hero().CurrentCharacterHP);
 		Hero().UpdateHitDamage(9999);
 		Until(() => GameObject.Find("ResultScoreLabel") != null);
 		Until(() => Saved("ItemQuantity1", "HVZ_ClientItemTableInfoTStore") == 0);
