@@ -132,11 +132,11 @@ public class MobManager : MonoBehaviour {
 			        UnityThreadHelper.Dispatcher.Dispatch(() =>
 				    {
 						string strMobPath = strPath + GameDataManagerScript.PatternDesign[i].PatternMonster[j].MobPrefabName;				
-						GameObject bullet = (GameObject)Instantiate(Resources.Load(strMobPath));
-						bullet.SetActive(false);
-						bullet.transform.parent = PreLoadingObject.transform;
+						GameObject MonsterTemplate = (GameObject)Instantiate(Resources.Load(strMobPath));
+						MonsterTemplate.SetActive(false);
+						MonsterTemplate.transform.parent = PreLoadingObject.transform;
 						
-						DicGameMonsterPrefab.Add(GameDataManagerScript.PatternDesign[i].PatternMonster[j].MobPrefabName, bullet);				
+						DicGameMonsterPrefab.Add(GameDataManagerScript.PatternDesign[i].PatternMonster[j].MobPrefabName, MonsterTemplate);				
 				    }).Wait();
 				}
 			}
@@ -148,11 +148,11 @@ public class MobManager : MonoBehaviour {
 			        UnityThreadHelper.Dispatcher.Dispatch(() =>
 				    {
 						string strMobPath = strPath + GameDataManagerScript.PatternDesign[i].DragonPattern.DragonPrefabName;				
-						GameObject bullet = (GameObject)Instantiate(Resources.Load(strMobPath));
-						bullet.SetActive(false);
-						bullet.transform.parent = PreLoadingObject.transform;
+						GameObject MonsterTemplate = (GameObject)Instantiate(Resources.Load(strMobPath));
+						MonsterTemplate.SetActive(false);
+						MonsterTemplate.transform.parent = PreLoadingObject.transform;
 						
-						DicGameMonsterPrefab.Add(GameDataManagerScript.PatternDesign[i].DragonPattern.DragonPrefabName, bullet);				
+						DicGameMonsterPrefab.Add(GameDataManagerScript.PatternDesign[i].DragonPattern.DragonPrefabName, MonsterTemplate);				
 				    }).Wait();
 				}
 			}
@@ -164,11 +164,11 @@ public class MobManager : MonoBehaviour {
 			        UnityThreadHelper.Dispatcher.Dispatch(() =>
 				    {
 						string strMobPath = strPath + GameDataManagerScript.PatternDesign[i].VaynePattern.VaynePrefabName;				
-						GameObject bullet = (GameObject)Instantiate(Resources.Load(strMobPath));
-						bullet.SetActive(false);
-						bullet.transform.parent = PreLoadingObject.transform;
+						GameObject MonsterTemplate = (GameObject)Instantiate(Resources.Load(strMobPath));
+						MonsterTemplate.SetActive(false);
+						MonsterTemplate.transform.parent = PreLoadingObject.transform;
 						
-						DicGameMonsterPrefab.Add(GameDataManagerScript.PatternDesign[i].VaynePattern.VaynePrefabName, bullet);				
+						DicGameMonsterPrefab.Add(GameDataManagerScript.PatternDesign[i].VaynePattern.VaynePrefabName, MonsterTemplate);				
 				    }).Wait();
 				}
 			}
@@ -182,40 +182,40 @@ public class MobManager : MonoBehaviour {
 	    {		
 			if ( !DicGameMonsterPrefab.ContainsKey("GoldZombiePrefab") ) {
 				string strMobPath = "Prefabs/Monster/GoldZombiePrefab";				
-				GameObject bullet = (GameObject)Instantiate(Resources.Load(strMobPath));
-				bullet.SetActive(false);
-				bullet.transform.parent = PreLoadingObject.transform;
+				GameObject MonsterTemplate = (GameObject)Instantiate(Resources.Load(strMobPath));
+				MonsterTemplate.SetActive(false);
+				MonsterTemplate.transform.parent = PreLoadingObject.transform;
 				
-				DicGameMonsterPrefab.Add("GoldZombiePrefab", bullet);				
+				DicGameMonsterPrefab.Add("GoldZombiePrefab", MonsterTemplate);				
 			}
 
 			string strPath2 = strPath + CrystalMaterialPrefabName;				
-			GameObject bullet2 = (GameObject)Instantiate(Resources.Load(strPath2));
-			bullet2.SetActive(false);
-			bullet2.transform.parent = PreLoadingObject.transform;
+			GameObject MaterialTemplate = (GameObject)Instantiate(Resources.Load(strPath2));
+			MaterialTemplate.SetActive(false);
+			MaterialTemplate.transform.parent = PreLoadingObject.transform;
 			
-			DicGameMonsterPrefab.Add(CrystalMaterialPrefabName, bullet2);				
+			DicGameMonsterPrefab.Add(CrystalMaterialPrefabName, MaterialTemplate);				
 
 			strPath2 = strPath + FirestoneMaterialPrefabName;				
-			bullet2 = (GameObject)Instantiate(Resources.Load(strPath2));
-			bullet2.SetActive(false);
-			bullet2.transform.parent = PreLoadingObject.transform;
+			MaterialTemplate = (GameObject)Instantiate(Resources.Load(strPath2));
+			MaterialTemplate.SetActive(false);
+			MaterialTemplate.transform.parent = PreLoadingObject.transform;
 			
-			DicGameMonsterPrefab.Add(FirestoneMaterialPrefabName, bullet2);				
+			DicGameMonsterPrefab.Add(FirestoneMaterialPrefabName, MaterialTemplate);				
 
 			strPath2 = strPath + IronstoneMaterialPrefabName;				
-			bullet2 = (GameObject)Instantiate(Resources.Load(strPath2));
-			bullet2.SetActive(false);
-			bullet2.transform.parent = PreLoadingObject.transform;
+			MaterialTemplate = (GameObject)Instantiate(Resources.Load(strPath2));
+			MaterialTemplate.SetActive(false);
+			MaterialTemplate.transform.parent = PreLoadingObject.transform;
 			
-			DicGameMonsterPrefab.Add(IronstoneMaterialPrefabName, bullet2);				
+			DicGameMonsterPrefab.Add(IronstoneMaterialPrefabName, MaterialTemplate);				
 
 			strPath2 = strPath + SoulstoneMaterialPrefabName;				
-			bullet2 = (GameObject)Instantiate(Resources.Load(strPath2));
-			bullet2.SetActive(false);
-			bullet2.transform.parent = PreLoadingObject.transform;
+			MaterialTemplate = (GameObject)Instantiate(Resources.Load(strPath2));
+			MaterialTemplate.SetActive(false);
+			MaterialTemplate.transform.parent = PreLoadingObject.transform;
 			
-			DicGameMonsterPrefab.Add(SoulstoneMaterialPrefabName, bullet2);				
+			DicGameMonsterPrefab.Add(SoulstoneMaterialPrefabName, MaterialTemplate);				
 	    }).Wait();
 				
 		// The opening rush spawns 3 × 28 = 84 zombies, one every 50 ms or more. It expects
@@ -325,11 +325,11 @@ public class MobManager : MonoBehaviour {
 		        UnityThreadHelper.Dispatcher.Dispatch(() =>
 			    {
 					string strMobPath = strPath + GameDataManagerScript.TutorialPatternDesign.PatternMonster[j].MobPrefabName;				
-					GameObject bullet = (GameObject)Instantiate(Resources.Load(strMobPath));
-					bullet.SetActive(false);
-					bullet.transform.parent = PreLoadingObject.transform;
+					GameObject MonsterTemplate = (GameObject)Instantiate(Resources.Load(strMobPath));
+					MonsterTemplate.SetActive(false);
+					MonsterTemplate.transform.parent = PreLoadingObject.transform;
 					
-					DicGameMonsterPrefab.Add(GameDataManagerScript.TutorialPatternDesign.PatternMonster[j].MobPrefabName, bullet);				
+					DicGameMonsterPrefab.Add(GameDataManagerScript.TutorialPatternDesign.PatternMonster[j].MobPrefabName, MonsterTemplate);				
 			    }).Wait();
 			}
 		}
