@@ -624,7 +624,7 @@ public class PlayerAnimation : MonoBehaviour
 			
 			// Start rush: 1 s after the game starts, the grenade throw plays automatically (flag 0
 			// to 1). After another second the wave UI opens (flag 1 to 2). Normal play and input
-			// are skipped until the flag reaches 2.
+			// are skipped until the rush wave ends and UIMainWave clears StartRushEnabled.
 			if(GameDataManagerScript.StartRushEnabled == 1)
 			{
 				bStartRushSkip = true;
