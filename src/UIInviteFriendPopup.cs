@@ -91,12 +91,8 @@ public class UIInviteFriendPopup : MonoBehaviour {
 						UIInviteFriend InviteAnimationScript = NewInviteFriendObject.GetComponent<UIInviteFriend>();
 						InviteAnimationScript.UserTable = TotalInviteFriendObjectList[i].UserTable;
 
-						// Only friends not yet invited are tracked in the dictionary; a row built
-						// for an invited friend is never stored, so it is never removed by paging
-						// or by DestroyInviteFriend.
-						if (InviteAnimationScript.UserTable.bInvited == false) {
-							CurrentInviteFriendObjectList.Add(i + 1, NewInviteFriendObject);
-						}
+						// Every row built is tracked, an invited one too, so paging and DestroyInviteFriend remove it.
+						CurrentInviteFriendObjectList.Add(i + 1, NewInviteFriendObject);
 					}
 				}
 
@@ -141,9 +137,7 @@ public class UIInviteFriendPopup : MonoBehaviour {
 						UIInviteFriend InviteAnimationScript = NewInviteFriendObject.GetComponent<UIInviteFriend>();
 						InviteAnimationScript.UserTable = TotalInviteFriendObjectList[i].UserTable;
 
-						if (InviteAnimationScript.UserTable.bInvited == false) {
-							CurrentInviteFriendObjectList.Add(i + 1, NewInviteFriendObject);
-						}
+						CurrentInviteFriendObjectList.Add(i + 1, NewInviteFriendObject);
 					}
 				}
 

@@ -23,14 +23,14 @@ public class FriendTests : IDisposable
 		EngineLoop.Reset();
 	}
 
-	/// <summary>A new account, signed in with an installed friend and one who has not installed the game, in the lobby.</summary>
-	void Lobby()
+	/// <summary>A new account, signed in with an installed friend and two (and nMoreFriends more) who have not installed the game, in the lobby.</summary>
+	void Lobby(int nMoreFriends = 0)
 	{
 		Require();
 		Launch(Directory.CreateTempSubdirectory("friend").FullName);
 		Until(() => Shown("이용약관에 동의합니다."));
 		UserScoreTableScript ScoreTable = GameObject.Find("UserInfomationData").GetComponent<UserScoreTableScript>();
-		ScoreTable.SetUserFriend("#begin_result#user_id;nickname;profile_image_url;hashed_talk_user_id;message_blocked<br>;새친구;;h1;false<br>;둘째친구;;h3;false<br>" + strFriendID + ";옛친구;;h2;false#end_result#");
+		ScoreTable.SetUserFriend("#begin_result#user_id;nickname;profile_image_url;hashed_talk_user_id;message_blocked<br>;새친구;;h1;false<br>;둘째친구;;h3;false<br>" + string.Concat(Enumerable.Range(10, nMoreFriends).Select(i => ";친구" + i + ";;h" + i + ";false<br>")) + strFriendID + ";옛친구;;h2;false#end_result#");
 		NewAccount(strName, "pass");
 		User = GameObject.Find("ClientUserData").GetComponent<ClientUserDataScript>();
 		Until(() => User.TotalGold == 1000);
@@ -64,6 +64,24 @@ public class FriendTests : IDisposable
 		Assert.Equal(1, Saved("DayInviteCount", "HVZ_ClientBaseTableInfoTStore"));
 		Assert.Equal(20, Saved("DayInvitedBoxExp", "HVZ_ClientBaseTableInfoTStore"));
 		Assert.True(Shown("1"));
+	}
+
+	[Fact]
+	public void AnInvitedRowScrolledAwayAndBackIsBuiltOnce()
+	{
+		Lobby(30);
+		Click("StartMenuGUI OnAddFriendClick");
+		Until(() => Shown("새친구"));
+		// Marked invited while the list is open, as the mail refresh marks a friend whose invite is on record.
+		GameObject.Find("UserInfomationData").GetComponent<UserScoreTableScript>().InviteFriendUserTableList[0].bInvited = true;
+		// Page 1 drops the first ten rows, page 0 builds them again.
+		for (int i = 0; i < 2; i++)
+		{
+			Click("drag InvitePanel_ClipView 0 700");
+			Click("drag InvitePanel_ClipView 0 -700");
+		}
+
+		Assert.Single(EngineLoop.AllObjects, Object => Object.name == "UserNameLabel" && Object.activeInHierarchy && Object.GetComponent<UILabel>().text == "새친구");
 	}
 
 	[Fact]

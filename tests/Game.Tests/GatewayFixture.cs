@@ -102,7 +102,7 @@ static class GatewayFixture
 		StringWriter Output = new StringWriter();
 		StringWriter Printed = new StringWriter();
 		TextWriter Console0 = Console.Out;
-		string[] Commands = { "click", "type", "wait", "key", "screen" };
+		string[] Commands = { "click", "type", "drag", "wait", "key", "screen" };
 		Console.SetOut(Printed);
 		try
 		{
